@@ -1,0 +1,56 @@
+using RibbonControlsLibrary;
+using System.Media;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Resources;
+
+namespace EasyCreateCard4
+{
+    /// <summary>
+    /// Logique d'interaction pour SplashScreen.xaml
+    /// </summary>
+    public partial class SplashScreen : Window
+    {
+        #region// FIELDS
+
+        #endregion// FIELDS
+
+        #region// PROPERTIES
+        public Language Languages { get; private set; }
+        public string[] CurrentLanguage { get; set; }
+        public MainWindow MainFile { get; set; }
+        public ConfigFile Config { get; private set; }
+        #endregion// PROPERTIES
+
+        #region CONSTRUCTOR
+        public SplashScreen()
+        {
+            InitializeComponent();
+            Languages = new Language();
+            Languages.InitializeLanguages();
+            CurrentLanguage = Languages.FrenchTextes;
+        }
+        #endregion// CONSTRUCTOR 
+
+        #region// EVENTS
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            MainFile = new MainWindow();
+            MainFile.SplashScreen = this;
+
+            Utils.MainWindow = MainFile;
+
+            Config = new ConfigFile(MainFile);
+            Config.FirstLoad();
+            Config.LoadConfig();
+            Config.SaveConfig();
+            MainFile.CurrentLanguage = CurrentLanguage;
+            this.lbl_develop.Content = CurrentLanguage[0];
+            MainFile.Show();
+        }
+        #endregion// EVENTS
+
+        #region// METHODS
+        #endregion// METHODS
+    }
+}

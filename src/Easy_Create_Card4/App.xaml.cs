@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace EasyCreateCard4
+{
+    public partial class App : Application
+    {
+    }
+}

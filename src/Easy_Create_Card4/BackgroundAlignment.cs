@@ -1,0 +1,10 @@
+namespace EasyCreateCard4
+{
+    public enum BackgroundAlignment
+    {
+        Fill,
+        Center,
+        Tile,
+        Uniform
+    }
+}

@@ -1,0 +1,9 @@
+namespace EasyCreateCard4
+{
+    public enum GradientType
+    {
+        None,
+        Linear,
+        Radial
+    }
+}

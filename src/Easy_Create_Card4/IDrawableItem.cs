@@ -1,0 +1,11 @@
+namespace EasyCreateCard4
+{
+    public interface IDrawableObject
+    {
+        CardObject Card
+        {
+            get;
+            set;
+        }
+    }
+}

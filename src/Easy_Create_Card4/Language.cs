@@ -1,0 +1,8 @@
+namespace EasyCreateCard4
+{
+    public enum LanguageType
+    {
+        Fr,
+        En
+    }
+}

@@ -1,0 +1,10 @@
+namespace EasyCreateCard4
+{
+    public enum PolygonType
+    {
+        Rectangle,
+        Ellipse,
+        Polygon,
+        Path
+    }
+}

@@ -1,0 +1,10 @@
+namespace EasyCreateCard4
+{
+    public enum Units
+    {
+        Millimeter,
+        Centimeter,
+        Inch,    
+        Pixel
+    }
+}
