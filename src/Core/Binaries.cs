@@ -11,6 +11,14 @@ namespace EasyCreateCard4
 	public class SavingType
 	{
 		public int Type { get; set; }
+
+		public static class ElementType
+		{
+			public const int Text = 0;
+			public const int Picture = 1;
+			public const int Shape = 2;
+			public const int Group = 3;
+		}
 	}
 
 	public class SavingCard

@@ -1,4 +1,3 @@
-using RibbonControlsLibrary;
 using System.Media;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,3 @@
-using RibbonControlsLibrary;
 using System;
 using System.Linq;
 using System.Media;

@@ -15,7 +15,7 @@ using System.Windows.Threading;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.IO;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using System.Diagnostics;
 using System.Threading;
 using System.Net;

@@ -224,7 +224,7 @@ namespace EasyCreateCard4
             Card.BackgroundImageExtension = MainFile.bgControl.BackgroundImageExtension;
             Card.Gradient = MainFile.CardBackground.GradientType;
 
-            if (MainFile.CardBackground.GradientType == GradientType.Solid)
+            if (MainFile.CardBackground.GradientType == GradientType.None)
             {
                 Card.Solid_Color = MainFile.CardBackground.Solid_Color;
             }
@@ -547,7 +547,7 @@ namespace EasyCreateCard4
             MainFile.CardBackground.DashArray = Card.DashArray;
             MainFile.bgBorderControl.UpdateControls();
 
-            if (Card.Gradient == GradientType.Solid)
+            if (Card.Gradient == GradientType.None)
             {
                 MainFile.CardBackground.Solid_Color = Card.Solid_Color;
                 MainFile.CardBackground.SolidColorTemp = new SolidColorBrush(Card.Solid_Color);
