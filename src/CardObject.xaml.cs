@@ -216,7 +216,7 @@ namespace EasyCreateCard4
 
                         if (AlignSelectedObject.GroupParent != null)
                         {
-                            parentX = AlignSelectedObject.GroupParent.Location.X;
+                            parentX += AlignSelectedObject.GroupParent.Location.X;
                         }
 
                         AlignSelectingObject.Location = new Point(AlignSelectedObject.Location.X + (AlignSelectedObject.Element.Width - AlignSelectingObject.Element.Width) / 2 + parentX,

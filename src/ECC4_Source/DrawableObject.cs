@@ -189,8 +189,10 @@ namespace EasyCreateCard4
         internal virtual void RemoveFromCard()
         {
             Card.Objects.Remove(this);
+            Card.FrontObjects.Remove(this);
+            Card.BackObjects.Remove(this);
 
-            for (int i = 0; i < Element.Children.Count; i++)
+            while (Element.Children.Count > 0)
             {
                 Element.Children.RemoveAt(0);
             }

@@ -190,6 +190,11 @@ namespace EasyCreateCard4
             size = new Point(width, height);
             base.SetNewSize();
         }
+        public override void Delete()
+        {
+            Card.Pictures.Remove(this);
+            base.Delete();
+        }
         private void SetEffect(bool state)
         {
             if (state)
@@ -205,10 +210,11 @@ namespace EasyCreateCard4
             element.DashArray = this.DashArray;
             element.EffectName = this.EffectName;
             element.EnableDashes = this.EnableDashes;
-            element.EnableEffect = this.EnableEffect;
             element.Opacity = this.Opacity;
             element.Image = this.Image;
             element.BitmapEffect = this.BitmapEffect;
+            element.EnableEffect = this.EnableEffect;
+            element.EffectIndex = this.EffectIndex;
             element.Rotation = this.Rotation;
             element.ShowBorder = this.ShowBorder;
             element.SmallEffectIcon = this.SmallEffectIcon;

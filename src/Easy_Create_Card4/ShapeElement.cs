@@ -551,6 +551,12 @@ namespace EasyCreateCard4
             }
         }
 
+        public override void Delete()
+        {
+            Card.Shapes.Remove(this);
+            base.Delete();
+        }
+
         private void SetShadowEffect()
         {
             if (this.EnableShadows)
@@ -570,6 +576,18 @@ namespace EasyCreateCard4
             element.SolidColorTemp = this.SolidColorTemp;
             element.LinearGradientTemp = this.LinearGradientTemp;
             element.RadialGradientTemp = this.RadialGradientTemp;
+            element.PathData = this.PathData;
+            element.Solid_Color = this.Solid_Color;
+            element.Linear_StartPoint = this.Linear_StartPoint;
+            element.Linear_EndPoint = this.Linear_EndPoint;
+            element.Linear_Color1 = this.Linear_Color1;
+            element.Linear_Color2 = this.Linear_Color2;
+            element.Radial_GradientOrigin = this.Radial_GradientOrigin;
+            element.Radial_Center = this.Radial_Center;
+            element.Radial_Offset = this.Radial_Offset;
+            element.Radial_Color1 = this.Radial_Color1;
+            element.Radial_Color2 = this.Radial_Color2;
+            element.Radial_Color3 = this.Radial_Color3;
 
             // Default attributes
             element.BorderColor = this.BorderColor;

@@ -1358,6 +1358,9 @@ namespace EasyCreateCard4
                 path2.Stretch = Stretch.Fill;
                 ShapeElement shape = new ShapeElement(this.Card, path, path2);
                 shape.ShapeColor = new SolidColorBrush(element.TextColor);
+                shape.Solid_Color = element.TextColor;
+                shape.SolidColorTemp = shape.ShapeColor;
+                shape.PathData = pathGeom.ToString(CultureInfo.InvariantCulture);
                 shape.SetNewSize(new Point(formattedText.Width / 1.024999976158142d, formattedText.Height / 1.899999976158142d));
                 shape.Location = element.Location;
                 shape.Rotation = element.Rotation;
@@ -1369,7 +1372,7 @@ namespace EasyCreateCard4
                 shape.ShadowOpacity = element.ShadowOpacity;
                 shape.EnableShadows = element.EnableShadows;
                 this.Card.Objects.Remove(element);
-                element.RemoveFromCard();
+                element.Delete();
                 this.Card.CurrentElement = shape;
                 this.CheckPlans();
             }
@@ -1422,7 +1425,7 @@ namespace EasyCreateCard4
             if (MessageBox.Show(this.CurrentLanguage[192], Utils.ProjectName(), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 this.Card.DeleteAllTexts();
-                this.lbl_entitycount.Content = this.Card.Objects.Count.ToString();
+                this.lbl_entitycount.Content = this.Card.GetObjectCount().ToString();
             }
         }
 
@@ -1432,7 +1435,7 @@ namespace EasyCreateCard4
             if (MessageBox.Show(this.CurrentLanguage[193], Utils.ProjectName(), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 this.Card.DeleteAllPictures();
-                this.lbl_entitycount.Content = this.Card.Objects.Count.ToString();
+                this.lbl_entitycount.Content = this.Card.GetObjectCount().ToString();
             }
         }
 
@@ -1442,7 +1445,7 @@ namespace EasyCreateCard4
             if (MessageBox.Show(this.CurrentLanguage[194], Utils.ProjectName(), MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
                 this.Card.DeleteAllShapes();
-                this.lbl_entitycount.Content = this.Card.Objects.Count.ToString();
+                this.lbl_entitycount.Content = this.Card.GetObjectCount().ToString();
             }
         }
 

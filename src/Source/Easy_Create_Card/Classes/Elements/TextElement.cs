@@ -334,6 +334,7 @@ namespace EasyCreateCard4
             element.EnableShadows = EnableShadows;
             element.FontSize = FontSize;
             element.Police = Police;
+            element.FamilyName = FamilyName;
             element.ShadowBlur = ShadowBlur;
             element.ShadowColor = ShadowColor;
             element.ShadowDepth = ShadowDepth;
@@ -347,6 +348,8 @@ namespace EasyCreateCard4
             element.TiltY = TiltY;
             element.IsItalic = IsItalic;
             element.FontWeight = FontWeight;
+            element.FontWeightIndex = FontWeightIndex;
+            element.FontStretch = FontStretch;
             element.GroupParent = GroupParent;
             element.AlwaysToBack = AlwaysToBack;
             element.AlwaysToFront = AlwaysToFront;
