@@ -89,6 +89,7 @@ namespace EasyCreateCard4
                 {
                     dashCollection = new DoubleCollection(value);
                 }
+                attr.DashArray = value;
             }
         }
         public bool ConserveDimensions
@@ -140,6 +141,8 @@ namespace EasyCreateCard4
             this.BorderColor = Colors.Black;
             this.BorderThickness = 0.5;
             this.DashArray = new Double[] { 4, 4 };
+            this.DashLength = 4;
+            this.DashSpacing = 4;
             this.ShowBorder = false;
             this.EnableDashes = false;
             this.Opacity = 100;
@@ -153,12 +156,12 @@ namespace EasyCreateCard4
 
             card.Pictures.Add(this);
 
-            Card.CurrentElement = this;
-
             this.OriginalSize = new Point(Image.Width, Image.Height);
             this.SetNewSize(OriginalSize.X, OriginalSize.Y);
 
             this.ConserveDimensions = true;
+
+            Card.CurrentElement = this;
             #endregion
         }
         /// <summary>

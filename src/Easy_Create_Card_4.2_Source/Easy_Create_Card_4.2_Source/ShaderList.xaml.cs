@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
+using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 
 namespace EasyCreateCard4
@@ -23,6 +24,18 @@ namespace EasyCreateCard4
             this.Control = parent;
             this.LoadLanguage();
             this.effects = AvailableEffects.Effects;
+
+            // Thumbnails, in the list's order
+            this.image1.Source = new BitmapImage(Utils.GetUriPath("images/blur.png"));
+            this.image2.Source = AvailableEffects.Pictures[0];
+            this.image3.Source = AvailableEffects.Pictures[1];
+            this.image4.Source = AvailableEffects.Pictures[3];
+            this.image5.Source = AvailableEffects.Pictures[2];
+            this.image6.Source = AvailableEffects.Pictures[8];
+            this.image7.Source = AvailableEffects.Pictures[5];
+            this.image8.Source = AvailableEffects.Pictures[4];
+            this.image9.Source = AvailableEffects.Pictures[6];
+            this.image10.Source = AvailableEffects.Pictures[7];
         }
 
         public void LoadLanguage()

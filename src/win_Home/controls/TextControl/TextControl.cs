@@ -174,6 +174,7 @@ namespace EasyCreateCard4
             this.tb_fontsize.Value = element.FontSize;
             this.rec_textcolor.Fill = new SolidColorBrush(element.TextColor); // Color text
             this.tb_textopacity.Value = element.TextOpacity;
+            this.tb_textrotation.Value = element.Rotation;
 
             // Shadows parameters
             this.cb_enableshadow.IsChecked = element.EnableShadows; // Enable shadows
