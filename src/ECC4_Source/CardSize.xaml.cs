@@ -188,7 +188,7 @@ namespace EasyCreateCard4
             MainWindow.Card.CardSize = new Point(Utils.GetDpiLength(slid_perso_width.Value, DPI), Utils.GetDpiLength(slid_perso_height.Value, DPI));
             MainWindow.Card.MillimeterCardSize = new Point(slid_perso_width.Value, slid_perso_height.Value);
 
-            MainWindow.bgControl.DrawBackground(MainWindow.Card.BackgroundImage);
+            MainWindow.bgControl.DrawBackground(MainWindow.bgControl.BackgroundImage);
         }
     }
 }

@@ -529,6 +529,7 @@ namespace EasyCreateCard4
             if (this.Shape is Polygon)
             {
                 Polygon poly = Shape as Polygon;
+                poly.Points = Points.Clone();
                 for (int pt = 0; pt < poly.Points.Count; pt++)
                 {
                     poly.Points[pt] =
@@ -536,6 +537,7 @@ namespace EasyCreateCard4
                 }
 
                 Polygon polyBorder = ElementBorder as Polygon;
+                polyBorder.Points = Points.Clone();
                 for (int pt = 0; pt < polyBorder.Points.Count; pt++)
                 {
                     polyBorder.Points[pt] =

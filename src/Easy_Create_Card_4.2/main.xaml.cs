@@ -135,6 +135,7 @@ namespace EasyCreateCard4
             this.bgBorderControl.Width = this.left_menu.Width;
             this.bgBorderControl.Height = this.left_menu.Height;
             this.bgBorderControl.CardBackground = CardBackground;
+            this.bgBorderControl.UpdateControls();
 
 
             //Initialization

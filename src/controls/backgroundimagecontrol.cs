@@ -480,7 +480,7 @@ namespace EasyCreateCard4
                         {
                             if ((Card.CardArea.Width / p.X) >= (Card.CardArea.Height / p.Y))
                             {
-                                System.Windows.Point p2 = new System.Windows.Point(((Card.CardArea.Height) * (p.Y / p.X)), (Card.CardArea.Height));
+                                System.Windows.Point p2 = new System.Windows.Point(((Card.CardArea.Height) * (p.X / p.Y)), (Card.CardArea.Height));
                                 image1Geo.Children.Add(new RectangleGeometry(new Rect(Card.CardArea.Width / 2 - p2.X / 2, 0, p2.X, p2.Y)));
                                 
                             }
@@ -536,7 +536,8 @@ namespace EasyCreateCard4
         /// <param name="e"></param>
         private void bt_delete_Click(object sender, RoutedEventArgs e)
         {
-            Card.CardArea.Background = new SolidColorBrush(CardBackground.Solid_Color);
+            img_preview.Source = null;
+            DrawBackground(null);
         }
 
         /// <summary>

@@ -137,12 +137,14 @@ namespace EasyCreateCard4
         private void grid_polygon_MouseLeave(object sender, MouseEventArgs e)
         {
             mouseHaveLeaved = true;
-            CurrentPoint = null;
+            if (CurrentPoint != null)
+                CurrentPoint.isMouseDown = false;
         }
         private void grid_polygon_MouseUp(object sender, MouseButtonEventArgs e)
         {
             mouseHaveLeaved = true;
-            CurrentPoint = null;
+            if (CurrentPoint != null)
+                CurrentPoint.isMouseDown = false;
         }
         #endregion
         /// <summary>
@@ -288,6 +290,7 @@ namespace EasyCreateCard4
         {
             CurrentPoint.Delete();
             points.Remove(CurrentPoint);
+            CurrentPoint = null;
             UpdatePolygon();
         }
     }
