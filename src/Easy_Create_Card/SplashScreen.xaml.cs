@@ -41,6 +41,7 @@ namespace EasyCreateCard4
 
             Config = new ConfigFile(MainFile);
             Config.FirstLoad();
+            MainFile.CurrentLanguage = CurrentLanguage;
             Config.LoadConfig();
             Config.SaveConfig();
             MainFile.CurrentLanguage = CurrentLanguage;

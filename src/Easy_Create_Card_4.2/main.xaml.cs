@@ -296,7 +296,7 @@ namespace EasyCreateCard4
             //Shape, Common
             this.rib_tab_shapes_group_common.Header = this.CurrentLanguage[93];
             //Shape, Rectangle
-            this.bt_shapes_rectangle.Content = this.CurrentLanguage[94];
+            this.bt_shapes_rectangle.Label = this.CurrentLanguage[94];
             //Delete
             this.bt_add_delete.Label = this.CurrentLanguage[95];
             //Shape Ellipse
@@ -323,6 +323,8 @@ namespace EasyCreateCard4
             //Zoom
             this.lbl_zoom.Content = this.CurrentLanguage[168];
             //Options
+            this.rib_tab_options.Header = this.CurrentLanguage[163];
+            this.rib_tab_options_group_options.Header = this.CurrentLanguage[163];
             this.bt_options_options.Label = this.CurrentLanguage[164];
             this.bt_options_cardsize.Label = this.CurrentLanguage[171];
             //Options, Removal
@@ -351,14 +353,15 @@ namespace EasyCreateCard4
             //Shapes Complex
             this.rib_tab_shapes_group_complex.Header = this.CurrentLanguage[217];
             this.bt_shapes_etiquette.Label = this.CurrentLanguage[218];
+            this.bt_shapes_arccercle.Label = this.CurrentLanguage[219];
             this.bt_shapes_hardpolygons.Label = this.CurrentLanguage[229];
             this.bt_shapes_texttoshape.Label = this.CurrentLanguage[252];
             this.bt_shapes_tiret.Label = this.CurrentLanguage[254];
             //Help
             this.rib_tab_help.Header = this.CurrentLanguage[255];
-            this.bt_help_siteweb.Content = this.CurrentLanguage[266];
-            this.bt_help_support.Content = this.CurrentLanguage[267];
-            this.bt_help_avis.Content = this.CurrentLanguage[268];
+            this.bt_help_siteweb.Label = this.CurrentLanguage[266];
+            this.bt_help_support.Label = this.CurrentLanguage[267];
+            this.bt_help_avis.Label = this.CurrentLanguage[268];
             //Components
             this.rib_tab_components.Header = this.CurrentLanguage[271];
             this.rib_tab_tools.Header = this.CurrentLanguage[272];
@@ -420,6 +423,8 @@ namespace EasyCreateCard4
             this.picMenu.LoadLanguage();
             this.shapeMenu.LoadLanguage();
             this.bgControl.LoadLanguage();
+            this.bgColorControl.LoadLanguage();
+            this.bgBorderControl.LoadLanguage();
             this.LoadUILanguage();
         }
 

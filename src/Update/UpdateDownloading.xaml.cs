@@ -80,6 +80,7 @@ namespace EasyCreateCard4
             Title = MainWindow.CurrentLanguage[364];
 
             lbl_top.Content = desc;
+            lbl_dlspeed.Content = MainWindow.CurrentLanguage[367];
 
             // On configurer le timer pour calculer le temps estimé
             tim_estim = new DispatcherTimer();
