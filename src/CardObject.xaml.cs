@@ -269,6 +269,7 @@ namespace EasyCreateCard4
             png.Frames.Add (BitmapFrame.Create (img));
 
             png.Save (fs);
+            fs.Position = 0;
             System.Drawing.Bitmap b = new System.Drawing.Bitmap (fs);
 
             //Write images on page (with Print Settings)

@@ -618,11 +618,6 @@ namespace EasyCreateCard4
                             default:
                                 break;
                         }
-
-                        this.currentFile = dialog.FileName;
-                        FileInfo info = new FileInfo(dialog.FileName);
-                        this.currentCard = info.Name;
-                        this.Title = "[" + this.currentCard + "] - " + this.title;
                     }
                 }
                 catch (Exception ex)

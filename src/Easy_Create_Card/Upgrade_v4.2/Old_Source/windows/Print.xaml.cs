@@ -83,6 +83,13 @@ namespace EasyCreateCard4
             return ((value / 10) / 2.54f) * this.MainWindow.Card.DPI;
         }
 
+        // The viewer's print button and Ctrl+P print through the printer configured on the ribbon
+        private void Print_PreviewExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            this.MainWindow.Card.PrinterSettings.PrintDocument(dv_main.Document.DocumentPaginator, Title);
+            e.Handled = true;
+        }
+
         private void bt_configure_sheet_Click(object sender, RoutedEventArgs e)
         {
             Sheet sheet = new Sheet(this.MainWindow);

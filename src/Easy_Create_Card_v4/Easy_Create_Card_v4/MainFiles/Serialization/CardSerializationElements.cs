@@ -275,6 +275,7 @@ namespace EasyCreateCard4
             int pictureIndex = 0;
             int shapeIndex = 0;
             int groupIndex = 0;
+            Types = Types ?? new SavingType[0];
 
             for (int i = 0; i < Types.Length; i++)
             {
@@ -289,6 +290,7 @@ namespace EasyCreateCard4
                     temp.TextOpacity = Texts[textIndex].TextOpacity;
                     temp.FontStyle = Texts[textIndex].FontStyle;
                     temp.FontWeightIndex = Texts[textIndex].FontWeightIndex;
+                    temp.FontWeight = new FontWeight[] { FontWeights.UltraLight, FontWeights.Light, FontWeights.Normal, FontWeights.DemiBold, FontWeights.UltraBold }[temp.FontWeightIndex];
                     temp.FontStretch = Texts[textIndex].FontStretch;
                     temp.EnableShadows = Texts[textIndex].EnableShadows;
                     temp.ShadowColor = Texts[textIndex].ShadowColor;
@@ -486,6 +488,7 @@ namespace EasyCreateCard4
                 {
                     GroupObject temp = new GroupObject(MainFile.Card);
                     temp.GroupIndex = Groups[groupIndex].GroupIndex;
+                    MainFile.Card.groupIndex = Math.Max(MainFile.Card.groupIndex, temp.GroupIndex + 1);
                     temp.GroupParentIndex = Groups[groupIndex].GroupParentIndex;
                     temp.AlwaysToBack = Groups[groupIndex].AlwaysToBack;
                     if (temp.AlwaysToBack)
@@ -523,6 +526,7 @@ namespace EasyCreateCard4
             MainFile.CheckPlans();
             MainFile.bgControl.CardBackground.Solid_Color = Card.BackgroundColor;
             MainFile.Card.CardSize = Card.Size;
+            MainFile.Card.DPI = Card.DPI;
             MainFile.Card.MillimeterCardSize = new Point(Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.X), Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.Y));
             MainFile.bgControl.BackgroundType = Card.BackgroundAlign;
             MainFile.bgControl.PhysicalSize = Card.PhysicalResize;
@@ -531,7 +535,6 @@ namespace EasyCreateCard4
             MainFile.bgControl.VerticalShift = Card.YShift;
             MainFile.bgControl.BackgroundRotation = Card.BackgroundRotation;
             MainFile.bgControl.BackgroundImageExtension = Card.BackgroundImageExtension;
-            MainFile.Card.DPI = Card.DPI;
             MainFile.Card.GridEnabled = Card.GridEnabled;
             ((ToggleButton)MainFile.bt_options_grid).IsChecked = Card.GridEnabled;
             MainFile.Card.GridValue = Card.GridValue;
@@ -545,6 +548,8 @@ namespace EasyCreateCard4
             MainFile.CardBackground.BorderOpacity = Card.BorderOpacity;
             MainFile.CardBackground.EnableDashes = Card.EnableDashes;
             MainFile.CardBackground.DashArray = Card.DashArray;
+            MainFile.CardBackground.DashLength = Card.DashArray[0];
+            MainFile.CardBackground.DashSpacing = Card.DashArray[1];
             MainFile.bgBorderControl.UpdateControls();
 
             if (Card.Gradient == GradientType.None)
@@ -595,6 +600,7 @@ namespace EasyCreateCard4
                 MainFile.bgColorControl.cb_enablelinear.IsChecked = false;
                 MainFile.bgColorControl.cb_enablegradient.IsChecked = true;
             }
+            MainFile.CardBackground.GradientType = Card.Gradient;
 
 			if (Card.BackgroundImage != "null")
 			{
