@@ -1,11 +1,11 @@
 ; Emboss: a grey relief. The luminance of the difference between the upper-left and the
 ; lower-right neighbours, doubled, is added to a mid grey; the grey is premultiplied by the alpha.
 ps_2_0
-dcl t0.xy
-dcl_2d s0
 def c0, 0.002, 0.002, 0, 0  ; diagonal step to a neighbour
 def c1, 0.299, 0.587, 0.114, 0
 def c2, 0.5, 2, 0, 0        ; mid grey, relief strength
+dcl t0.xy
+dcl_2d s0
 texld r0, t0, s0            ; r0 = colour under the pixel (for its alpha)
 add r1.xy, t0, -c0          ; upper-left neighbour
 add r2.xy, t0, c0           ; lower-right neighbour

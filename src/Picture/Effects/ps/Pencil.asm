@@ -2,12 +2,12 @@
 ; luminance differences between the left/right and the upper/lower neighbours;
 ; the grey is 1 - 4 * edge strength, clamped, premultiplied by the alpha.
 ps_2_0
-dcl t0.xy
-dcl_2d s0
 def c0, 0.002, 0, 0, 0      ; horizontal step to a neighbour
 def c1, 0, 0.002, 0, 0      ; vertical step to a neighbour
 def c2, 0.299, 0.587, 0.114, 0
 def c3, 4, 1, 0, 0          ; line strength, white
+dcl t0.xy
+dcl_2d s0
 texld r0, t0, s0            ; r0 = colour under the pixel (for its alpha)
 add r1.xy, t0, c0           ; right neighbour
 add r2.xy, t0, -c0          ; left neighbour

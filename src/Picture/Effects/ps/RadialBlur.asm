@@ -1,11 +1,11 @@
 ; RadialBlur: the average of eight samples on the line from the pixel towards the centre
 ; (0.5, 0.5), at 0, 2.5, 5, ... 17.5 % of the way there.
 ps_2_0
-dcl t0.xy
-dcl_2d s0
 def c0, 0.5, 0.5, 0, 0      ; centre
 def c1, 0.025, 0.05, 0.075, 0.1
 def c2, 0.125, 0.15, 0.175, 0
+dcl t0.xy
+dcl_2d s0
 sub r0.xy, c0, t0           ; r0 = way from the pixel to the centre
 mad r2.xy, r0, c1.x, t0
 mad r3.xy, r0, c1.y, t0

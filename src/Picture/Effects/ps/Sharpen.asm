@@ -1,11 +1,11 @@
 ; Sharpen: the pixel is pushed away from the average of its four neighbours:
 ; colour + 2 * (colour - average), kept between 0 and the alpha (premultiplied colours).
 ps_2_0
-dcl t0.xy
-dcl_2d s0
 def c0, 0.002, 0, 0, 0      ; horizontal step to a neighbour
 def c1, 0, 0.002, 0, 0      ; vertical step to a neighbour
 def c2, 0.25, 2, 0, 0       ; 1/4 for the average, strength of the push
+dcl t0.xy
+dcl_2d s0
 texld r0, t0, s0            ; r0 = colour under the pixel
 add r1.xy, t0, c0           ; right neighbour
 add r2.xy, t0, -c0          ; left neighbour
