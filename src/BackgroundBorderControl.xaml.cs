@@ -31,7 +31,7 @@ namespace EasyCreateCard4
         {
             lbl_top.Content = MainWindow.CurrentLanguage[389] + " :";
 
-            ep_border.Header = MainWindow.CurrentLanguage[348];
+            ep_border.Header = MainWindow.CurrentLanguage[389];
             cb_enableborder.Content = MainWindow.CurrentLanguage[77];
             gb_border.Header = MainWindow.CurrentLanguage[78];
             lbl_bordercolor.Content = MainWindow.CurrentLanguage[79];

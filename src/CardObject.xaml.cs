@@ -384,6 +384,7 @@ namespace EasyCreateCard4
             DeleteAllPictures ();
             DeleteAllShapes ();
             DeleteAllGroups ();
+            MainWindow.bgControl.img_preview.Source = null;
             MainWindow.bgControl.DrawBackground (null);
         }
 

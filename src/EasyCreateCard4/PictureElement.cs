@@ -211,6 +211,8 @@ namespace EasyCreateCard4
             element.BorderOpacity = this.BorderOpacity;
             element.BorderThickness = this.BorderThickness;
             element.DashArray = this.DashArray;
+            element.DashLength = this.DashLength;
+            element.DashSpacing = this.DashSpacing;
             element.EffectName = this.EffectName;
             element.EnableDashes = this.EnableDashes;
             element.Opacity = this.Opacity;
@@ -228,6 +230,10 @@ namespace EasyCreateCard4
             element.GroupParent = this.GroupParent;
             element.AlwaysToBack = this.AlwaysToBack;
             element.AlwaysToFront = this.AlwaysToFront;
+            if (this.AlwaysToBack)
+                Card.BackObjects.Add(element);
+            if (this.AlwaysToFront)
+                Card.FrontObjects.Add(element);
 
             if (this.GroupParent != null)
                 GroupParent.AddElement(element);

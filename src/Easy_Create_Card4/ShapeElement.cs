@@ -596,6 +596,8 @@ namespace EasyCreateCard4
             element.BorderOpacity = this.BorderOpacity;
             element.BorderThickness = this.BorderThickness;
             element.DashArray = this.DashArray;
+            element.DashLength = this.DashLength;
+            element.DashSpacing = this.DashSpacing;
             element.EnableDashes = this.EnableDashes;
             element.Rotation = this.Rotation;
             element.ShowBorder = this.ShowBorder;
@@ -638,6 +640,14 @@ namespace EasyCreateCard4
             // Z-layer statements
             element.AlwaysToBack = this.AlwaysToBack;
             element.AlwaysToFront = this.AlwaysToFront;
+            if (this.AlwaysToBack)
+            {
+                this.Card.BackObjects.Add(element);
+            }
+            if (this.AlwaysToFront)
+            {
+                this.Card.FrontObjects.Add(element);
+            }
 
             if (this.GroupParent != null)
             {

@@ -762,8 +762,8 @@ namespace EasyCreateCard4
 				"Vertical tilt", //324
 				"Size of sheets", //325
 				"Margin between cards", //326
-				"Vertical margin :", //327
-				"Horizontal margin :", //328
+				"Horizontal margin :", //327
+				"Vertical margin :", //328
 				"Margin of the sheet", //329
 				"Left :", //330
 				"Top :", //331

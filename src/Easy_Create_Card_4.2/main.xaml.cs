@@ -1113,6 +1113,7 @@ namespace EasyCreateCard4
             copyright.Content =  "Copyright © " + DateTime.Now.Year.ToString();
             copyright.FontSize = 14;
             copyright.Location = new Point(this.Card.CardArea.Width - copyright.Element.Width - 5, this.Card.CardArea.Height - copyright.Element.Height - 5);
+            this.Card.CurrentElement = copyright;
         }
 
         //Create mail

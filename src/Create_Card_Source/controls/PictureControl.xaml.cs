@@ -190,6 +190,8 @@ namespace EasyCreateCard4
             img_currenteffect.Source = new BitmapImage(Utils.GetUriPath("images/none.png"));
             element.EffectName = (string)lbl_effectname.Content;
             element.EnableEffect = false;
+            cb_enableeffects.IsChecked = element.EnableEffect;
+            gb_effect.IsEnabled = element.EnableEffect;
             element.SmallEffectIcon = img_currenteffect.Source;
         }
         #endregion

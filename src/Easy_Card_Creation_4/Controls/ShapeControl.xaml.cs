@@ -82,6 +82,8 @@ namespace EasyCreateCard4
                     break;
             }
 
+            rec_shapecolor.Fill = new System.Windows.Media.SolidColorBrush(element.Solid_Color);
+
             tb_rotation.Value = element.Rotation;
 
             tb_shapeopacity.Value = element.ShapeOpacity;

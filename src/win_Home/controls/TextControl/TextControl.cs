@@ -151,6 +151,7 @@ namespace EasyCreateCard4
             cb_overline.Content = MainWindow.CurrentLanguage[398]; // Overline
 
             // Load thickness
+            int indexthickness = element != null ? element.FontWeightIndex : 2; // keep the text's thickness
             this.cb_thickness.Items.Clear();
             this.cb_thickness.Items.Add(MainWindow.CurrentLanguage[223]); // Ultralight
             this.cb_thickness.Items.Add(MainWindow.CurrentLanguage[224]); // Light
@@ -158,7 +159,7 @@ namespace EasyCreateCard4
             this.cb_thickness.Items.Add(MainWindow.CurrentLanguage[226]); // DemiBold
             this.cb_thickness.Items.Add(MainWindow.CurrentLanguage[227]); // UltraBold
 
-            this.cb_thickness.SelectedIndex = 2; // Normal
+            this.cb_thickness.SelectedIndex = indexthickness; // Normal by default
         }
         #endregion
 

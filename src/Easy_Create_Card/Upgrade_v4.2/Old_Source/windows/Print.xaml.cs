@@ -90,6 +90,11 @@ namespace EasyCreateCard4
             e.Handled = true;
         }
 
+        private void Print_CanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            e.CanExecute = true;
+        }
+
         private void bt_configure_sheet_Click(object sender, RoutedEventArgs e)
         {
             Sheet sheet = new Sheet(this.MainWindow);

@@ -339,6 +339,8 @@ namespace EasyCreateCard4
                     temp.BorderOpacity = Pictures[pictureIndex].BorderOpacity;
                     temp.EnableDashes = Pictures[pictureIndex].EnableDashes;
                     temp.DashArray = Pictures[pictureIndex].DashArray;
+                    temp.DashLength = temp.DashArray[0];
+                    temp.DashSpacing = temp.DashArray[1];
                     temp.ConserveDimensions = Pictures[pictureIndex].ConservePhysicalDimensions;
                     temp.BackgroundImageExtension = Pictures[pictureIndex].BackgroundImageExtension;
                     temp.GroupParentIndex = Pictures[pictureIndex].GroupParentIndex;

@@ -322,7 +322,8 @@ namespace EasyCreateCard4
 
         public void AddDecoration(TextDecoration decoration)
         {
-            decorationGroup.Add(decoration);
+            if (!decorationGroup.Contains(decoration))
+                decorationGroup.Add(decoration);
         }
         public void RemoveDecoration(TextDecoration decoration)
         {
@@ -353,6 +354,10 @@ namespace EasyCreateCard4
             element.GroupParent = GroupParent;
             element.AlwaysToBack = AlwaysToBack;
             element.AlwaysToFront = AlwaysToFront;
+            if (AlwaysToBack)
+                Card.BackObjects.Add(element);
+            if (AlwaysToFront)
+                Card.FrontObjects.Add(element);
             element.IsBaseline = IsBaseline;
             element.IsOverline = IsOverline;
             element.IsUnderline = IsUnderline;
