@@ -189,7 +189,7 @@ namespace EasyCreateCard4
 
 	public class Monochrome : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Monochrome), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Monochrome), 0);
 
 		public Monochrome()
 		{
@@ -206,7 +206,7 @@ namespace EasyCreateCard4
 
 	public sealed class Invert : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Invert), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Invert), 0);
 
 		public Invert()
 		{
@@ -223,7 +223,7 @@ namespace EasyCreateCard4
 
 	public sealed class IndianInk : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(IndianInk), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(IndianInk), 0);
 
 		public IndianInk()
 		{
@@ -240,7 +240,7 @@ namespace EasyCreateCard4
 
 	public sealed class Sharpen : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Sharpen), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Sharpen), 0);
 
 		public Sharpen()
 		{
@@ -257,7 +257,7 @@ namespace EasyCreateCard4
 
 	public sealed class Emboss : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Emboss), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Emboss), 0);
 
 		public Emboss()
 		{
@@ -274,7 +274,7 @@ namespace EasyCreateCard4
 
 	public class Pencil : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Pencil), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Pencil), 0);
 
 		public Pencil()
 		{
@@ -291,7 +291,7 @@ namespace EasyCreateCard4
 
 	public sealed class Water : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Water), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Water), 0);
 
 		public Water()
 		{
@@ -308,7 +308,7 @@ namespace EasyCreateCard4
 
 	public sealed class RadialBlur : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(RadialBlur), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(RadialBlur), 0);
 
 		public RadialBlur()
 		{
@@ -325,7 +325,7 @@ namespace EasyCreateCard4
 
 	public sealed class Noise : ShaderEffect
 	{
-		private readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Noise), 0);
+		private static readonly DependencyProperty InputProperty = RegisterPixelShaderSamplerProperty("Input", typeof(Noise), 0);
 
 		public Noise()
 		{
