@@ -224,7 +224,19 @@ namespace EasyCreateCard4
                     }
                     else
                     {
-                        AlignSelectingObject.Location = new Point(AlignSelectingObject.Location.X, AlignSelectedObject.Location.Y + (AlignSelectedObject.Element.Height - AlignSelectingObject.Element.Height) / 2);
+                        double parentY = 0.0;
+
+                        if (AlignSelectingObject.GroupParent != null)
+                        {
+                            parentY = -AlignSelectingObject.GroupParent.Location.Y;
+                        }
+
+                        if (AlignSelectedObject.GroupParent != null)
+                        {
+                            parentY += AlignSelectedObject.GroupParent.Location.Y;
+                        }
+
+                        AlignSelectingObject.Location = new Point(AlignSelectingObject.Location.X, AlignSelectedObject.Location.Y + (AlignSelectedObject.Element.Height - AlignSelectingObject.Element.Height) / 2 + parentY);
                     }
 
                     AlignSelectingObject.Element.Opacity *= 9.0f;

@@ -46,6 +46,7 @@ namespace EasyCreateCard4
             set
             {
                 attr.ShapeColor = value;
+                brushColor = value;
                 this.Shape.Fill = value;
             }
         }

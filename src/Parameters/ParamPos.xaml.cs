@@ -43,6 +43,8 @@ namespace EasyCreateCard4
 
         private bool ApplyPosition()
         {
+            if (!nud_xvalue.Value.HasValue || !nud_yvalue.Value.HasValue)
+                return false;
             MainWindow.Card.CurrentElement.Location = new Point(Utils.ConvertTo(currentUnit, Units.Pixel, nud_xvalue.Value.Value),
                 Utils.ConvertTo(currentUnit, Units.Pixel, nud_yvalue.Value.Value));
             return true;

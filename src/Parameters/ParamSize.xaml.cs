@@ -38,8 +38,10 @@ namespace EasyCreateCard4
         }
         #endregion
 
-        private void ApplySize()
+        private bool ApplySize()
         {
+            if (!nud_width.Value.HasValue || !nud_height.Value.HasValue)
+                return false;
             Point size = new Point(Utils.ConvertTo(currentUnit, Units.Pixel, nud_width.Value.Value),
                 Utils.ConvertTo(currentUnit, Units.Pixel, nud_height.Value.Value));
             if (MainWindow.Card.CurrentPictureElement != null)
@@ -48,6 +50,7 @@ namespace EasyCreateCard4
                 MainWindow.Card.CurrentShapeElement.SetNewSize(size);
             else if (MainWindow.Card.CurrentElement is GroupObject)
                 (MainWindow.Card.CurrentElement as GroupObject).SetNewSize(size);
+            return true;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -69,8 +72,8 @@ namespace EasyCreateCard4
 
         private void bt_confirm_Click(object sender, RoutedEventArgs e)
         {
-            ApplySize();
-            this.Close();
+            if (ApplySize())
+                this.Close();
         }
 
         // The combo lists the units in the order of the Units enumeration

@@ -54,6 +54,9 @@ namespace EasyCreateCard4
 
         private void bt_confirm_Click(object sender, RoutedEventArgs e)
         {
+            if (!nud_sheetwidth.Value.HasValue || !nud_sheetheight.Value.HasValue || !nud_cardmarginx.Value.HasValue || !nud_cardmarginy.Value.HasValue
+                || !nud_sheetmarginx.Value.HasValue || !nud_sheetmarginy.Value.HasValue || !nud_repetitionx.Value.HasValue || !nud_repetitiony.Value.HasValue)
+                return;
             MainWindow.Card.PrintSheetSize = new Point(nud_sheetwidth.Value.Value, nud_sheetheight.Value.Value);
             MainWindow.Card.PrintCardMargin = new Point(nud_cardmarginx.Value.Value, nud_cardmarginy.Value.Value);
             MainWindow.Card.PrintSheetMargin = new Point(nud_sheetmarginx.Value.Value, nud_sheetmarginy.Value.Value);
