@@ -110,7 +110,7 @@ namespace EasyCreateCard4
         // Lorsque le téléchargement a été finalisé (et pas terminé à 100% ou lorsqu'il n'y a pas de connexion Internet!!)
         private void wb_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-            if (mainTotal == mainReceived)
+            if (e.Error == null && !e.Cancelled && mainTotal == mainReceived)
             {
                 this.workCompleted = true;
                 Dispatcher.Invoke(new Action(AskForInstallUpdate));
@@ -134,6 +134,8 @@ namespace EasyCreateCard4
         // Ce timer sert à supprimer l'installeur téléchargé si l'utilisateur l'annule.
         private void tim_delete_Tick(object sender, EventArgs args)
         {
+            tim_delete.Stop();
+            tim_estim.Stop();
             if (!workCompleted)
             {
                 if (File.Exists("setup_easy_create_card.exe"))
