@@ -28,7 +28,6 @@ namespace EasyCreateCard4
         #region Variables
 
         private System.Windows.Media.Effects.DropShadowEffect shadow;
-        Brush brushColor;
         DoubleCollection dashCollection;
         bool initialization = true;
 
@@ -46,7 +45,6 @@ namespace EasyCreateCard4
             set
             {
                 attr.ShapeColor = value;
-                brushColor = value;
                 this.Shape.Fill = value;
             }
         }
@@ -61,7 +59,7 @@ namespace EasyCreateCard4
             {
 
                 attr.IsMonochrome = value;
-                this.Shape.Fill = brushColor;
+                this.Shape.Fill = ShapeColor;
             }
         }
         
