@@ -1,6 +1,6 @@
 using System.Windows;
 
-namespace Easy_Create_Card_4._1
+namespace EasyCreateCard4
 {
     /// <summary>
     /// Logique d'interaction pour App.xaml

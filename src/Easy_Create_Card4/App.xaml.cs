@@ -1,8 +1,0 @@
-using System.Windows;
-
-namespace EasyCreateCard4
-{
-    public partial class App : Application
-    {
-    }
-}
