@@ -25,7 +25,7 @@ using Path = System.Windows.Shapes.Path;
 namespace EasyCreateCard4
 {
     /// <summary>
-    /// Logique d'interaction pour main.xaml
+    /// Logique d'interaction pour MainWindow.xaml
     /// </summary>
     public partial class MainWindow : RibbonWindow
     {
