@@ -12,10 +12,10 @@ namespace EasyCreateCard4
     {
         public MainWindow MainWindow { get; set; }
 
-        public About(MainWindow mnFile)
+        public About(MainWindow main)
         {
             this.InitializeComponent();
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -29,9 +29,9 @@ namespace EasyCreateCard4
         private void LoadLanguage()
         {
             this.Title = this.MainWindow.CurrentLanguage[134];
-            label1.Content = this.MainWindow.CurrentLanguage[135];
-            label2.Content = this.MainWindow.CurrentLanguage[0] + ".";
-            label3.Content = this.MainWindow.CurrentLanguage[136];
+            lbl_copyright.Content = this.MainWindow.CurrentLanguage[135];
+            lbl_developer.Content = this.MainWindow.CurrentLanguage[0] + ".";
+            lbl_currentversion.Content = this.MainWindow.CurrentLanguage[136];
         }
 
         private void lbl_website_MouseDown(object sender, MouseButtonEventArgs e)

@@ -26,7 +26,7 @@ namespace EasyCreateCard4
             this.gb_lineargradient.Header = this.MainWindow.CurrentLanguage[101];
             this.gb_radialgradient.Header = this.MainWindow.CurrentLanguage[102];
             this.cb_enablelinear.Content = this.MainWindow.CurrentLanguage[103];
-            this.cb_enablegradient.Content = this.MainWindow.CurrentLanguage[103];
+            this.cb_enableradial.Content = this.MainWindow.CurrentLanguage[103];
             this.cb_activategradient.Content = this.MainWindow.CurrentLanguage[388];
         }
 
@@ -37,13 +37,13 @@ namespace EasyCreateCard4
                 this.CardBackground.MainColor = this.CardBackground.LinearGradientTemp;
                 this.bt_radialgradient.IsEnabled = false;
                 this.bt_lineargradient.IsEnabled = true;
-                this.cb_enablegradient.IsChecked = false;
+                this.cb_enableradial.IsChecked = false;
                 this.CardBackground.GradientType = GradientType.Linear;
                 this.MainWindow.bgControl.DrawBackground(this.MainWindow.bgControl.img_preview.Source as System.Windows.Media.Imaging.BitmapSource);
             }
         }
 
-        private void cb_enablegradient_Click(object sender, RoutedEventArgs e)
+        private void cb_enableradial_Click(object sender, RoutedEventArgs e)
         {
             if (this.CardBackground != null)
             {

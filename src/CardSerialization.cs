@@ -18,16 +18,16 @@ namespace EasyCreateCard4
 
         #region Properties
 
-        public MainWindow MainFile { get; set; }
+        public MainWindow MainWindow { get; set; }
 
         #endregion
 
         #region Constructor
         public CardSerialization(MainWindow main)
         {
-            this.MainFile = main;
+            this.MainWindow = main;
             elements = new CardSerializationElements();
-            elements.MainFile = this.MainFile;
+            elements.MainWindow = this.MainWindow;
         }
 
         #endregion
@@ -48,13 +48,13 @@ namespace EasyCreateCard4
                         catch (Exception exc)
                         {
                             fs.Close();
-                            MessageBox.Show(this.MainFile.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                            MessageBox.Show(this.MainWindow.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
                         }
             }
             catch (Exception exc)
             {
                 if (fs != null) fs.Close();
-                MessageBox.Show(this.MainFile.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this.MainWindow.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -65,8 +65,8 @@ namespace EasyCreateCard4
                 fs = File.Open(path, FileMode.Open);
                 try
                 {
-                    this.MainFile.Card.ClearAll();
-                    this.MainFile.ShowLeftMenus(null);
+                    this.MainWindow.Card.ClearAll();
+                    this.MainWindow.ShowLeftMenus(null);
 
                     Thread thr = new Thread(new ThreadStart(this.ThrLoadCard));
                     thr.Start();
@@ -74,13 +74,13 @@ namespace EasyCreateCard4
                 catch (Exception exc)
                 {
                     fs.Close();
-                    MessageBox.Show(this.MainFile.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                    MessageBox.Show(this.MainWindow.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
                 }
             }
             catch (Exception exc)
             {
                 if (fs != null) fs.Close();
-                MessageBox.Show(this.MainFile.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this.MainWindow.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
@@ -92,13 +92,13 @@ namespace EasyCreateCard4
         {
             try
             {
-                this.MainFile.Dispatcher.Invoke(new Action(elements.UpdateElements));
+                this.MainWindow.Dispatcher.Invoke(new Action(elements.UpdateElements));
                 xml = new XmlSerializer(typeof(CardSerializationElements));
                 xml.Serialize(fs, elements);
             }
             catch (Exception exc)
             {
-                MessageBox.Show(this.MainFile.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this.MainWindow.CurrentLanguage[196] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
             }
             fs.Close();
         }
@@ -110,15 +110,15 @@ namespace EasyCreateCard4
                 xml = new XmlSerializer(typeof(CardSerializationElements));
 
                 elements = (CardSerializationElements)xml.Deserialize(fs);
-                elements.MainFile = this.MainFile;
+                elements.MainWindow = this.MainWindow;
                 elements.Serializer = this;
 
-                this.MainFile.Dispatcher.Invoke(new Action(elements.LoadElements));
+                this.MainWindow.Dispatcher.Invoke(new Action(elements.LoadElements));
 
             }
             catch (Exception exc)
             {
-                MessageBox.Show(this.MainFile.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this.MainWindow.CurrentLanguage[197] + Environment.NewLine + Environment.NewLine + exc.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             fs.Close();

@@ -23,7 +23,7 @@ namespace EasyCreateCard4
         public SavingCard Card;
 
         [XmlIgnore]
-        public MainWindow MainFile { get; set; }
+        public MainWindow MainWindow { get; set; }
 
         [XmlIgnore]
         public CardSerialization Serializer { get; set; }
@@ -34,22 +34,22 @@ namespace EasyCreateCard4
 
         public void UpdateElements()
         {
-            Texts = new SavingTextObject[MainFile.Card.Texts.Count];
-            Pictures = new SavingPictureObject[MainFile.Card.Pictures.Count];
-            Shapes = new SavingShapeObject[MainFile.Card.Shapes.Count];
-            Groups = new SavingGroupObject[MainFile.Card.Groups.Count];
+            Texts = new SavingTextObject[MainWindow.Card.Texts.Count];
+            Pictures = new SavingPictureObject[MainWindow.Card.Pictures.Count];
+            Shapes = new SavingShapeObject[MainWindow.Card.Shapes.Count];
+            Groups = new SavingGroupObject[MainWindow.Card.Groups.Count];
             Types = new SavingType[Texts.Length + Pictures.Length + Shapes.Length + Groups.Length];
             int textIndex = 0;
             int pictureIndex = 0;
             int shapeIndex = 0;
             int groupIndex = 0;
 
-            for (int i = 0; i < MainFile.Card.Objects.Count; i++)
+            for (int i = 0; i < MainWindow.Card.Objects.Count; i++)
             {
-                if (MainFile.Card.Objects[i] is TextElement)
+                if (MainWindow.Card.Objects[i] is TextElement)
                 {
                     Texts[textIndex] = new SavingTextObject();
-                    TextElement temp = MainFile.Card.Objects[i] as TextElement;
+                    TextElement temp = MainWindow.Card.Objects[i] as TextElement;
                     Texts[textIndex].Content = temp.Content;
                     Texts[textIndex].FamilyName = temp.FamilyName;
                     Texts[textIndex].FontSize = temp.FontSize;
@@ -81,10 +81,10 @@ namespace EasyCreateCard4
                     Types[i] = new SavingType() { Type = SavingType.ElementType.Text };
                     textIndex++;
                 }
-                else if (MainFile.Card.Objects[i] is PictureElement)
+                else if (MainWindow.Card.Objects[i] is PictureElement)
                 {
                     Pictures[pictureIndex] = new SavingPictureObject();
-                    PictureElement temp = MainFile.Card.Objects[i] as PictureElement;
+                    PictureElement temp = MainWindow.Card.Objects[i] as PictureElement;
                     Pictures[pictureIndex].DataSize = temp.GetSize();
                     Pictures[pictureIndex].EffectName = temp.EffectName;
                     Pictures[pictureIndex].EffectIndex = temp.EffectIndex;
@@ -111,10 +111,10 @@ namespace EasyCreateCard4
                     Types[i] = new SavingType() { Type = SavingType.ElementType.Picture };
                     pictureIndex++;
                 }
-                else if (MainFile.Card.Objects[i] is ShapeElement)
+                else if (MainWindow.Card.Objects[i] is ShapeElement)
                 {
                     Shapes[shapeIndex] = new SavingShapeObject();
-                    ShapeElement temp = MainFile.Card.Objects[i] as ShapeElement;
+                    ShapeElement temp = MainWindow.Card.Objects[i] as ShapeElement;
                     Shapes[shapeIndex].IsMonochrome = temp.IsMonochrome;
                     Shapes[shapeIndex].ShapeOpacity = temp.ShapeOpacity;
                     Shapes[shapeIndex].EnableShadows = temp.EnableShadows;
@@ -193,10 +193,10 @@ namespace EasyCreateCard4
                     Types[i] = new SavingType() { Type = SavingType.ElementType.Shape };
                     shapeIndex++;
                 }
-                else if (MainFile.Card.Objects[i] is GroupObject)
+                else if (MainWindow.Card.Objects[i] is GroupObject)
                 {
                     Groups[groupIndex] = new SavingGroupObject();
-                    GroupObject temp = MainFile.Card.Objects[i] as GroupObject;
+                    GroupObject temp = MainWindow.Card.Objects[i] as GroupObject;
                     Groups[groupIndex].GroupIndex = temp.GroupIndex;
                     Groups[groupIndex].GroupParentIndex = temp.GroupParentIndex;
                     Groups[groupIndex].Width = temp.GetSize().X;
@@ -213,55 +213,55 @@ namespace EasyCreateCard4
             }
 
             Card = new SavingCard();
-            Card.BackgroundColor = MainFile.bgControl.CardBackground.Solid_Color;
-            Card.Size = MainFile.Card.CardSize;
-            Card.BackgroundAlign = MainFile.bgControl.BackgroundType;
-            Card.PhysicalResize = MainFile.bgControl.PhysicalSize;
-            Card.TileModeIndex = MainFile.bgControl.TileModeIndex;
-            Card.XShift = MainFile.bgControl.HorizontalShift;
-            Card.YShift = MainFile.bgControl.VerticalShift;
-            Card.BackgroundRotation = MainFile.bgControl.BackgroundRotation;
-            Card.BackgroundImageExtension = MainFile.bgControl.BackgroundImageExtension;
-            Card.Gradient = MainFile.CardBackground.GradientType;
+            Card.BackgroundColor = MainWindow.bgControl.CardBackground.Solid_Color;
+            Card.Size = MainWindow.Card.CardSize;
+            Card.BackgroundAlign = MainWindow.bgControl.BackgroundType;
+            Card.PhysicalResize = MainWindow.bgControl.PhysicalSize;
+            Card.TileModeIndex = MainWindow.bgControl.TileModeIndex;
+            Card.XShift = MainWindow.bgControl.HorizontalShift;
+            Card.YShift = MainWindow.bgControl.VerticalShift;
+            Card.BackgroundRotation = MainWindow.bgControl.BackgroundRotation;
+            Card.BackgroundImageExtension = MainWindow.bgControl.BackgroundImageExtension;
+            Card.Gradient = MainWindow.CardBackground.GradientType;
 
-            if (MainFile.CardBackground.GradientType == GradientType.None)
+            if (MainWindow.CardBackground.GradientType == GradientType.None)
             {
-                Card.Solid_Color = MainFile.CardBackground.Solid_Color;
+                Card.Solid_Color = MainWindow.CardBackground.Solid_Color;
             }
-            else if (MainFile.CardBackground.GradientType == GradientType.Linear)
+            else if (MainWindow.CardBackground.GradientType == GradientType.Linear)
             {
-                Card.Linear_Color1 = MainFile.CardBackground.Linear_Color1;
-                Card.Linear_Color2 = MainFile.CardBackground.Linear_Color2;
-                Card.Linear_StartPoint = MainFile.CardBackground.Linear_StartPoint;
-                Card.Linear_EndPoint = MainFile.CardBackground.Linear_EndPoint;
+                Card.Linear_Color1 = MainWindow.CardBackground.Linear_Color1;
+                Card.Linear_Color2 = MainWindow.CardBackground.Linear_Color2;
+                Card.Linear_StartPoint = MainWindow.CardBackground.Linear_StartPoint;
+                Card.Linear_EndPoint = MainWindow.CardBackground.Linear_EndPoint;
             }
-            else if (MainFile.CardBackground.GradientType == GradientType.Radial)
+            else if (MainWindow.CardBackground.GradientType == GradientType.Radial)
             {
-                Card.Radial_GradientOrigin = MainFile.CardBackground.Radial_GradientOrigin;
-                Card.Radial_Center = MainFile.CardBackground.Radial_Center;
-                Card.Radial_Offset = MainFile.CardBackground.Radial_Offset;
-                Card.Radial_Color1 = MainFile.CardBackground.Radial_Color1;
-                Card.Radial_Color2 = MainFile.CardBackground.Radial_Color2;
-                Card.Radial_Color3 = MainFile.CardBackground.Radial_Color3;
+                Card.Radial_GradientOrigin = MainWindow.CardBackground.Radial_GradientOrigin;
+                Card.Radial_Center = MainWindow.CardBackground.Radial_Center;
+                Card.Radial_Offset = MainWindow.CardBackground.Radial_Offset;
+                Card.Radial_Color1 = MainWindow.CardBackground.Radial_Color1;
+                Card.Radial_Color2 = MainWindow.CardBackground.Radial_Color2;
+                Card.Radial_Color3 = MainWindow.CardBackground.Radial_Color3;
             }
 
-            Card.ShowBorder = MainFile.CardBackground.ShowBorder;
-            Card.BorderColor = MainFile.CardBackground.BorderColor;
-            Card.BorderThickness = MainFile.CardBackground.BorderThickness;
-            Card.BorderOpacity = MainFile.CardBackground.BorderOpacity;
-            Card.EnableDashes = MainFile.CardBackground.EnableDashes;
-            Card.DashArray = MainFile.CardBackground.DashArray;
-            Card.DPI = MainFile.Card.DPI;
-            Card.GridEnabled = MainFile.Card.GridEnabled;
-            Card.GridValue = MainFile.Card.GridValue;
-            Card.PrintSheetSize = MainFile.Card.PrintSheetSize;
-            Card.PrintCardMargin = MainFile.Card.PrintCardMargin;
-            Card.PrintSheetMargin = MainFile.Card.PrintSheetMargin;
-            Card.PrintRepetition = MainFile.Card.PrintRepetition;
+            Card.ShowBorder = MainWindow.CardBackground.ShowBorder;
+            Card.BorderColor = MainWindow.CardBackground.BorderColor;
+            Card.BorderThickness = MainWindow.CardBackground.BorderThickness;
+            Card.BorderOpacity = MainWindow.CardBackground.BorderOpacity;
+            Card.EnableDashes = MainWindow.CardBackground.EnableDashes;
+            Card.DashArray = MainWindow.CardBackground.DashArray;
+            Card.DPI = MainWindow.Card.DPI;
+            Card.GridEnabled = MainWindow.Card.GridEnabled;
+            Card.GridValue = MainWindow.Card.GridValue;
+            Card.PrintSheetSize = MainWindow.Card.PrintSheetSize;
+            Card.PrintCardMargin = MainWindow.Card.PrintCardMargin;
+            Card.PrintSheetMargin = MainWindow.Card.PrintSheetMargin;
+            Card.PrintRepetition = MainWindow.Card.PrintRepetition;
 
-            if (MainFile.bgControl.HaveBackground)
+            if (MainWindow.bgControl.HaveBackground)
             {
-                Card.BackgroundImage = ConvertFromPictureToString(MainFile.bgControl.BackgroundImage);
+                Card.BackgroundImage = ConvertFromPictureToString(MainWindow.bgControl.BackgroundImage);
             }
             else
             {
@@ -281,10 +281,10 @@ namespace EasyCreateCard4
             {
                 if (Types[i].Type == SavingType.ElementType.Text)
                 {
-                    TextElement temp = new TextElement(MainFile.Card);
+                    TextElement temp = new TextElement(MainWindow.Card);
                     temp.initialization = true;
                     temp.FamilyName = Texts[textIndex].FamilyName;
-                    temp.Police = new FontFamily(temp.FamilyName);
+                    temp.FontFamily = new FontFamily(temp.FamilyName);
                     temp.FontSize = Texts[textIndex].FontSize;
                     temp.TextColor = Texts[textIndex].TextColor;
                     temp.TextOpacity = Texts[textIndex].TextOpacity;
@@ -309,12 +309,12 @@ namespace EasyCreateCard4
                     temp.AlwaysToBack = Texts[textIndex].AlwaysToBack;
                     if (temp.AlwaysToBack)
                     {
-                        MainFile.Card.BackObjects.Add(temp);
+                        MainWindow.Card.BackObjects.Add(temp);
                     }
                     temp.AlwaysToFront = Texts[textIndex].AlwaysToFront;
                     if (temp.AlwaysToFront)
                     {
-                        MainFile.Card.FrontObjects.Add(temp);
+                        MainWindow.Card.FrontObjects.Add(temp);
                     }
                     temp.HorizontalSymmetry = Texts[textIndex].HSymmetry;
                     temp.VerticalSymmetry = Texts[textIndex].VSymmetry;
@@ -322,12 +322,12 @@ namespace EasyCreateCard4
                     temp.Location = Texts[textIndex].Location;
                     temp.initialization = false;
                     temp.Content = Texts[textIndex].Content;
-                    MainFile.Card.CurrentElement = temp;
+                    MainWindow.Card.CurrentElement = temp;
                     textIndex++;
                 }
                 else if (Types[i].Type == SavingType.ElementType.Picture)
                 {
-                    PictureElement temp = new PictureElement(MainFile.Card, ConvertFromStringToPicture(Pictures[pictureIndex].Image));
+                    PictureElement temp = new PictureElement(MainWindow.Card, ConvertFromStringToPicture(Pictures[pictureIndex].Image));
                     temp.EffectName = Pictures[pictureIndex].EffectName;
                     temp.EffectIndex = Pictures[pictureIndex].EffectIndex;
                     SetEffect(temp, Pictures[pictureIndex]);
@@ -347,12 +347,12 @@ namespace EasyCreateCard4
                     temp.AlwaysToBack = Pictures[pictureIndex].AlwaysToBack;
                     if (temp.AlwaysToBack)
                     {
-                        MainFile.Card.BackObjects.Add(temp);
+                        MainWindow.Card.BackObjects.Add(temp);
                     }
                     temp.AlwaysToFront = Pictures[pictureIndex].AlwaysToFront;
                     if (temp.AlwaysToFront)
                     {
-                        MainFile.Card.FrontObjects.Add(temp);
+                        MainWindow.Card.FrontObjects.Add(temp);
                     }
                     temp.HorizontalSymmetry = Pictures[pictureIndex].HSymmetry;
                     temp.VerticalSymmetry = Pictures[pictureIndex].VSymmetry;
@@ -367,11 +367,11 @@ namespace EasyCreateCard4
 
                     if (Shapes[shapeIndex].Type == PolygonType.Rectangle)
                     {
-                        temp = new ShapeElement(MainFile.Card, new System.Windows.Shapes.Rectangle(), new System.Windows.Shapes.Rectangle());
+                        temp = new ShapeElement(MainWindow.Card, new System.Windows.Shapes.Rectangle(), new System.Windows.Shapes.Rectangle());
                     }
                     else if (Shapes[shapeIndex].Type == PolygonType.Ellipse)
                     {
-                        temp = new ShapeElement(MainFile.Card, new System.Windows.Shapes.Ellipse(), new System.Windows.Shapes.Ellipse());
+                        temp = new ShapeElement(MainWindow.Card, new System.Windows.Shapes.Ellipse(), new System.Windows.Shapes.Ellipse());
                     }
                     else if (Shapes[shapeIndex].Type == PolygonType.Polygon)
                     {
@@ -385,7 +385,7 @@ namespace EasyCreateCard4
                         temp2Poly.Height = 300;
                         temp2Poly.Points = tempPoly.Points.Clone();
 
-                        temp = new ShapeElement(MainFile.Card, tempPoly, temp2Poly);
+                        temp = new ShapeElement(MainWindow.Card, tempPoly, temp2Poly);
                         temp.Element.Width = 400;
                         temp.Element.Height = 300;
                         temp.Points = tempPoly.Points.Clone();
@@ -404,7 +404,7 @@ namespace EasyCreateCard4
                         temp2Path.Stretch = Stretch.Fill;
                         temp2Path.Data = tempPath.Data;
 
-                        temp = new ShapeElement(MainFile.Card, tempPath, temp2Path);
+                        temp = new ShapeElement(MainWindow.Card, tempPath, temp2Path);
                         temp.PathData = Shapes[shapeIndex].PathData;
                     }
 
@@ -430,12 +430,12 @@ namespace EasyCreateCard4
                     temp.AlwaysToBack = Shapes[shapeIndex].AlwaysToBack;
                     if (temp.AlwaysToBack)
                     {
-                        MainFile.Card.BackObjects.Add(temp);
+                        MainWindow.Card.BackObjects.Add(temp);
                     }
                     temp.AlwaysToFront = Shapes[shapeIndex].AlwaysToFront;
                     if (temp.AlwaysToFront)
                     {
-                        MainFile.Card.FrontObjects.Add(temp);
+                        MainWindow.Card.FrontObjects.Add(temp);
                     }
                     temp.HorizontalSymmetry = Shapes[shapeIndex].HSymmetry;
                     temp.VerticalSymmetry = Shapes[shapeIndex].VSymmetry;
@@ -483,41 +483,41 @@ namespace EasyCreateCard4
                     }
 
                     temp.SetNewSize(new Point(Shapes[shapeIndex].Width, Shapes[shapeIndex].Height));
-                    MainFile.Card.CurrentElement = temp;
+                    MainWindow.Card.CurrentElement = temp;
                     shapeIndex++;
                 }
                 else if (Types[i].Type == SavingType.ElementType.Group)
                 {
-                    GroupObject temp = new GroupObject(MainFile.Card);
+                    GroupObject temp = new GroupObject(MainWindow.Card);
                     temp.GroupIndex = Groups[groupIndex].GroupIndex;
-                    MainFile.Card.groupIndex = Math.Max(MainFile.Card.groupIndex, temp.GroupIndex + 1);
+                    MainWindow.Card.groupIndex = Math.Max(MainWindow.Card.groupIndex, temp.GroupIndex + 1);
                     temp.GroupParentIndex = Groups[groupIndex].GroupParentIndex;
                     temp.AlwaysToBack = Groups[groupIndex].AlwaysToBack;
                     if (temp.AlwaysToBack)
                     {
-                        MainFile.Card.BackObjects.Add(temp);
+                        MainWindow.Card.BackObjects.Add(temp);
                     }
                     temp.AlwaysToFront = Groups[groupIndex].AlwaysToFront;
                     if (temp.AlwaysToFront)
                     {
-                        MainFile.Card.FrontObjects.Add(temp);
+                        MainWindow.Card.FrontObjects.Add(temp);
                     }
                     temp.HorizontalSymmetry = Groups[groupIndex].HSymmetry;
                     temp.VerticalSymmetry = Groups[groupIndex].VSymmetry;
                     temp.Rotation = Groups[groupIndex].Rotation;
                     temp.Location = Groups[groupIndex].Location;
                     temp.SetNewSize(new Point(Groups[groupIndex].Width, Groups[groupIndex].Height));
-                    MainFile.Card.CurrentElement = temp;
+                    MainWindow.Card.CurrentElement = temp;
                     groupIndex++;
                 }
             }
 
-            for (int i = 0; i < MainFile.Card.Objects.Count; i++)
+            for (int i = 0; i < MainWindow.Card.Objects.Count; i++)
             {
-                DrawableObject obj = MainFile.Card.Objects[i];
+                DrawableObject obj = MainWindow.Card.Objects[i];
                 if (obj.GroupParentIndex != -1)
                 {
-                    GroupObject groupTemp = MainFile.Card.Groups.Find(delegate(GroupObject match) { return match.GroupIndex == obj.GroupParentIndex; });
+                    GroupObject groupTemp = MainWindow.Card.Groups.Find(delegate(GroupObject match) { return match.GroupIndex == obj.GroupParentIndex; });
                     if (groupTemp != null)
                     {
                         groupTemp.AddElement(obj);
@@ -525,69 +525,69 @@ namespace EasyCreateCard4
                 }
             }
 
-            MainFile.CheckPlans();
-            MainFile.bgControl.CardBackground.Solid_Color = Card.BackgroundColor;
-            MainFile.Card.CardSize = Card.Size;
-            MainFile.Card.DPI = Card.DPI;
-            MainFile.Card.MillimeterCardSize = new Point(Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.X), Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.Y));
-            MainFile.bgControl.BackgroundType = Card.BackgroundAlign;
-            MainFile.bgControl.PhysicalSize = Card.PhysicalResize;
-            MainFile.bgControl.TileModeIndex = Card.TileModeIndex;
-            MainFile.bgControl.HorizontalShift = Card.XShift;
-            MainFile.bgControl.VerticalShift = Card.YShift;
-            MainFile.bgControl.BackgroundRotation = Card.BackgroundRotation;
-            MainFile.bgControl.BackgroundImageExtension = Card.BackgroundImageExtension;
-            MainFile.Card.GridEnabled = Card.GridEnabled;
-            ((ToggleButton)MainFile.bt_options_grid).IsChecked = Card.GridEnabled;
-            MainFile.Card.GridValue = Card.GridValue;
-            MainFile.Card.PrintSheetSize = Card.PrintSheetSize;
-            MainFile.Card.PrintCardMargin = Card.PrintCardMargin;
-            MainFile.Card.PrintSheetMargin = Card.PrintSheetMargin;
-            MainFile.Card.PrintRepetition = Card.PrintRepetition;
-            MainFile.CardBackground.ShowBorder = Card.ShowBorder;
-            MainFile.CardBackground.BorderColor = Card.BorderColor;
-            MainFile.CardBackground.BorderThickness = Card.BorderThickness;
-            MainFile.CardBackground.BorderOpacity = Card.BorderOpacity;
-            MainFile.CardBackground.EnableDashes = Card.EnableDashes;
-            MainFile.CardBackground.DashArray = Card.DashArray;
-            MainFile.CardBackground.DashLength = Card.DashArray[0];
-            MainFile.CardBackground.DashSpacing = Card.DashArray[1];
-            MainFile.bgBorderControl.UpdateControls();
+            MainWindow.CheckPlans();
+            MainWindow.bgControl.CardBackground.Solid_Color = Card.BackgroundColor;
+            MainWindow.Card.CardSize = Card.Size;
+            MainWindow.Card.DPI = Card.DPI;
+            MainWindow.Card.MillimeterCardSize = new Point(Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.X), Utils.ConvertTo(Units.Pixel, Units.Millimeter, Card.Size.Y));
+            MainWindow.bgControl.BackgroundType = Card.BackgroundAlign;
+            MainWindow.bgControl.PhysicalSize = Card.PhysicalResize;
+            MainWindow.bgControl.TileModeIndex = Card.TileModeIndex;
+            MainWindow.bgControl.HorizontalShift = Card.XShift;
+            MainWindow.bgControl.VerticalShift = Card.YShift;
+            MainWindow.bgControl.BackgroundRotation = Card.BackgroundRotation;
+            MainWindow.bgControl.BackgroundImageExtension = Card.BackgroundImageExtension;
+            MainWindow.Card.GridEnabled = Card.GridEnabled;
+            ((ToggleButton)MainWindow.bt_options_grid).IsChecked = Card.GridEnabled;
+            MainWindow.Card.GridValue = Card.GridValue;
+            MainWindow.Card.PrintSheetSize = Card.PrintSheetSize;
+            MainWindow.Card.PrintCardMargin = Card.PrintCardMargin;
+            MainWindow.Card.PrintSheetMargin = Card.PrintSheetMargin;
+            MainWindow.Card.PrintRepetition = Card.PrintRepetition;
+            MainWindow.CardBackground.ShowBorder = Card.ShowBorder;
+            MainWindow.CardBackground.BorderColor = Card.BorderColor;
+            MainWindow.CardBackground.BorderThickness = Card.BorderThickness;
+            MainWindow.CardBackground.BorderOpacity = Card.BorderOpacity;
+            MainWindow.CardBackground.EnableDashes = Card.EnableDashes;
+            MainWindow.CardBackground.DashArray = Card.DashArray;
+            MainWindow.CardBackground.DashLength = Card.DashArray[0];
+            MainWindow.CardBackground.DashSpacing = Card.DashArray[1];
+            MainWindow.bgBorderControl.UpdateControls();
 
             if (Card.Gradient == GradientType.None)
             {
-                MainFile.CardBackground.Solid_Color = Card.Solid_Color;
-                MainFile.CardBackground.SolidColorTemp = new SolidColorBrush(Card.Solid_Color);
-                MainFile.CardBackground.MainColor = MainFile.CardBackground.SolidColorTemp;
-                MainFile.bgColorControl.cb_activategradient.IsChecked = false;
+                MainWindow.CardBackground.Solid_Color = Card.Solid_Color;
+                MainWindow.CardBackground.SolidColorTemp = new SolidColorBrush(Card.Solid_Color);
+                MainWindow.CardBackground.MainColor = MainWindow.CardBackground.SolidColorTemp;
+                MainWindow.bgColorControl.cb_activategradient.IsChecked = false;
             }
             else if (Card.Gradient == GradientType.Linear)
             {
-                MainFile.CardBackground.Linear_Color1 = Card.Linear_Color1;
-                MainFile.CardBackground.Linear_Color2 = Card.Linear_Color2;
-                MainFile.CardBackground.Linear_StartPoint = Card.Linear_StartPoint;
-                MainFile.CardBackground.Linear_EndPoint = Card.Linear_EndPoint;
+                MainWindow.CardBackground.Linear_Color1 = Card.Linear_Color1;
+                MainWindow.CardBackground.Linear_Color2 = Card.Linear_Color2;
+                MainWindow.CardBackground.Linear_StartPoint = Card.Linear_StartPoint;
+                MainWindow.CardBackground.Linear_EndPoint = Card.Linear_EndPoint;
 
                 LinearGradientBrush tempColor = new LinearGradientBrush();
                 tempColor.StartPoint = Card.Linear_StartPoint;
                 tempColor.EndPoint = Card.Linear_EndPoint;
                 tempColor.GradientStops.Add(new GradientStop(Card.Linear_Color1, 0));
                 tempColor.GradientStops.Add(new GradientStop(Card.Linear_Color2, 1));
-                MainFile.CardBackground.LinearGradientTemp = tempColor;
-                MainFile.CardBackground.MainColor = MainFile.CardBackground.LinearGradientTemp;
+                MainWindow.CardBackground.LinearGradientTemp = tempColor;
+                MainWindow.CardBackground.MainColor = MainWindow.CardBackground.LinearGradientTemp;
 
-                MainFile.bgColorControl.cb_activategradient.IsChecked = true;
-                MainFile.bgColorControl.cb_enablelinear.IsChecked = true;
-                MainFile.bgColorControl.cb_enablegradient.IsChecked = false;
+                MainWindow.bgColorControl.cb_activategradient.IsChecked = true;
+                MainWindow.bgColorControl.cb_enablelinear.IsChecked = true;
+                MainWindow.bgColorControl.cb_enableradial.IsChecked = false;
             }
             else if (Card.Gradient == GradientType.Radial)
             {
-                MainFile.CardBackground.Radial_GradientOrigin = Card.Radial_GradientOrigin;
-                MainFile.CardBackground.Radial_Center = Card.Radial_Center;
-                MainFile.CardBackground.Radial_Offset = Card.Radial_Offset;
-                MainFile.CardBackground.Radial_Color1 = Card.Radial_Color1;
-                MainFile.CardBackground.Radial_Color2 = Card.Radial_Color2;
-                MainFile.CardBackground.Radial_Color3 = Card.Radial_Color3;
+                MainWindow.CardBackground.Radial_GradientOrigin = Card.Radial_GradientOrigin;
+                MainWindow.CardBackground.Radial_Center = Card.Radial_Center;
+                MainWindow.CardBackground.Radial_Offset = Card.Radial_Offset;
+                MainWindow.CardBackground.Radial_Color1 = Card.Radial_Color1;
+                MainWindow.CardBackground.Radial_Color2 = Card.Radial_Color2;
+                MainWindow.CardBackground.Radial_Color3 = Card.Radial_Color3;
 
                 RadialGradientBrush tempColor = new RadialGradientBrush();
                 tempColor.GradientOrigin = Card.Radial_GradientOrigin;
@@ -595,25 +595,25 @@ namespace EasyCreateCard4
                 tempColor.GradientStops.Add(new GradientStop(Card.Radial_Color1, 0));
                 tempColor.GradientStops.Add(new GradientStop(Card.Radial_Color2, Card.Radial_Offset));
                 tempColor.GradientStops.Add(new GradientStop(Card.Radial_Color3, 1));
-                MainFile.CardBackground.RadialGradientTemp = tempColor;
-                MainFile.CardBackground.MainColor = MainFile.CardBackground.RadialGradientTemp;
+                MainWindow.CardBackground.RadialGradientTemp = tempColor;
+                MainWindow.CardBackground.MainColor = MainWindow.CardBackground.RadialGradientTemp;
 
-                MainFile.bgColorControl.cb_activategradient.IsChecked = true;
-                MainFile.bgColorControl.cb_enablelinear.IsChecked = false;
-                MainFile.bgColorControl.cb_enablegradient.IsChecked = true;
+                MainWindow.bgColorControl.cb_activategradient.IsChecked = true;
+                MainWindow.bgColorControl.cb_enablelinear.IsChecked = false;
+                MainWindow.bgColorControl.cb_enableradial.IsChecked = true;
             }
-            MainFile.CardBackground.GradientType = Card.Gradient;
+            MainWindow.CardBackground.GradientType = Card.Gradient;
 
 			if (Card.BackgroundImage != "null")
 			{
-				MainFile.bgControl.BackgroundImage = ConvertFromStringToPicture(Card.BackgroundImage);
+				MainWindow.bgControl.BackgroundImage = ConvertFromStringToPicture(Card.BackgroundImage);
 			}
 			else
 			{
-				MainFile.bgControl.BackgroundImage = null;
+				MainWindow.bgControl.BackgroundImage = null;
 			}
 
-            MainFile.bgControl.UpdateControls();
+            MainWindow.bgControl.UpdateControls();
         }
 
         private string ConvertFromPictureToString(BitmapSource element)

@@ -11,11 +11,11 @@ namespace EasyCreateCard4
 
         public double DPI { get; set; }
 
-        public CardSize(MainWindow mnFile)
+        public CardSize(MainWindow main)
         {
             InitializeComponent();
 
-            MainWindow = mnFile;
+            MainWindow = main;
 
             LoadLanguage();
         }

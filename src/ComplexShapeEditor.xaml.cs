@@ -12,10 +12,10 @@ namespace EasyCreateCard4
     {
         public MainWindow MainWindow { get; set; }
 
-        public ComplexShapeEditor(MainWindow mnFile)
+        public ComplexShapeEditor(MainWindow main)
         {
             InitializeComponent();
-            MainWindow = mnFile;
+            MainWindow = main;
             LoadLanguage();
         }
 

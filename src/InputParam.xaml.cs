@@ -17,10 +17,10 @@ namespace EasyCreateCard4
         #endregion// PROPERTIES 
 
         #region// CONSTRUCTOR
-        public InputParam(MainWindow mnFile, string text)
+        public InputParam(MainWindow main, string text)
         {
             InitializeComponent();
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
             this.lbl_content.Text = text;
 
             bt_cancel.Content = this.MainWindow.CurrentLanguage[60];

@@ -20,21 +20,21 @@ namespace EasyCreateCard4
         public ShapeElement element;
         bool isForShape = true;
 
-        public LinearGradientEditor(MainWindow mnFile, ShapeElement shape)
+        public LinearGradientEditor(MainWindow main, ShapeElement shape)
         {
             InitializeComponent();
 
-            MainWindow = mnFile;
+            MainWindow = main;
             element = shape;
 
             LoadLanguage();
         }
 
-        public LinearGradientEditor(MainWindow mnFile)
+        public LinearGradientEditor(MainWindow main)
         {
             InitializeComponent();
 
-            MainWindow = mnFile;
+            MainWindow = main;
             isForShape = false;
             LoadLanguage();
         }

@@ -1342,7 +1342,7 @@ namespace EasyCreateCard4
             {
                 TextElement element = this.Card.CurrentTextElement;
                 FormattedText formattedText = new FormattedText(element.Content, CultureInfo.CurrentCulture, FlowDirection.LeftToRight,
-                    new Typeface(element.Police.ToString()), element.FontSize, new SolidColorBrush(element.TextColor));
+                    new Typeface(element.FontFamily.ToString()), element.FontSize, new SolidColorBrush(element.TextColor));
                 formattedText.SetFontWeight(element.FontWeight);
                 if (element.IsItalic)
                 {
@@ -1640,7 +1640,7 @@ namespace EasyCreateCard4
         }
 
         //Grid change scroll event
-        private void grid1_ScrollChanged(object sender, ScrollChangedEventArgs e)
+        private void sv_card_ScrollChanged(object sender, ScrollChangedEventArgs e)
         {
             if (this.ruler_top != null)
             {

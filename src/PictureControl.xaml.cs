@@ -17,10 +17,10 @@ namespace EasyCreateCard4
         #endregion
 
         #region Construction
-        public PictureControl(MainWindow mnFile)
+        public PictureControl(MainWindow main)
         {
             InitializeComponent();
-            MainWindow = mnFile;
+            MainWindow = main;
             LoadLanguage();
 
             ep_border.Margin = new Thickness(ep_props.Margin.Left, ep_props.Margin.Top + 30, 0, 0);

@@ -27,12 +27,12 @@ namespace EasyCreateCard4
         /// <summary>
         /// Constructeur de l'éditeur
         /// </summary>
-        /// <param name="mnFile">Fenêtre principale</param>
-        public PolygonEditor(MainWindow mnFile)
+        /// <param name="main">Fenêtre principale</param>
+        public PolygonEditor(MainWindow main)
         {
             InitializeComponent();
 
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
             LoadLanguage();
         }
         /// <summary>

@@ -10,10 +10,10 @@ namespace EasyCreateCard4
     /// </summary>
     public partial class Preview : Window
     {
-        public Preview(MainWindow mnFile)
+        public Preview(MainWindow main)
         {
             InitializeComponent();
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
         }
 
         public MainWindow MainWindow { get; set; }

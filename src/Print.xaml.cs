@@ -13,11 +13,11 @@ namespace EasyCreateCard4
     {
         public MainWindow MainWindow { get; set; }
 
-        public Print(MainWindow mnFile)
+        public Print(MainWindow main)
         {
             InitializeComponent();
 
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
 
             LoadLanguage();
         }

@@ -75,12 +75,12 @@ namespace EasyCreateCard4
         /// 
         /// The class constructor
         /// </summary>
-        public RadialGradientEditor(MainWindow mnFile, ShapeElement shape)
+        public RadialGradientEditor(MainWindow main, ShapeElement shape)
         {
             InitializeComponent();
             
             //Setting a reference to the selected MainWindow
-            MainWindow = mnFile;
+            MainWindow = main;
 
             //Loading Laguage
             LoadLanguage();
@@ -99,12 +99,12 @@ namespace EasyCreateCard4
         /// <summary>
         /// The class constructor for Background
         /// </summary>
-        public RadialGradientEditor(MainWindow mnFile)
+        public RadialGradientEditor(MainWindow main)
         {
             InitializeComponent();
 
             //Setting a reference to the selected MainWindow
-            MainWindow = mnFile;
+            MainWindow = main;
 
             //Loading Laguage
             LoadLanguage();

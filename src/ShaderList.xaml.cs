@@ -17,10 +17,10 @@ namespace EasyCreateCard4
         public VisualEffectManager Control { get; set; }
         public Image Picture { get; set; }
 
-        public ShaderList(MainWindow mnFile, VisualEffectManager parent)
+        public ShaderList(MainWindow main, VisualEffectManager parent)
         {
             InitializeComponent();
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
             this.Control = parent;
             this.LoadLanguage();
             this.effects = AvailableEffects.Effects;

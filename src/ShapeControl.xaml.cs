@@ -30,10 +30,10 @@ namespace EasyCreateCard4
         #endregion
 
         #region Constructor
-        public ShapeControl(MainWindow mnFile)
+        public ShapeControl(MainWindow main)
         {
             InitializeComponent();
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
 
             LoadLanguage();
         }
@@ -65,7 +65,7 @@ namespace EasyCreateCard4
                     bt_radialgradient.IsEnabled = false;
                     bt_lineargradient.IsEnabled = true;
                     cb_enablelinear.IsChecked = true;
-                    cb_enablegradient.IsChecked = false;
+                    cb_enableradial.IsChecked = false;
                     rb_gradient.IsChecked = true;
                     rb_monochrome.IsChecked = false;
                     gb_lineargradient.IsEnabled = true;
@@ -74,7 +74,7 @@ namespace EasyCreateCard4
                 case GradientType.Radial:
                     bt_lineargradient.IsEnabled = false;
                     bt_radialgradient.IsEnabled = true;
-                    cb_enablegradient.IsChecked = true;
+                    cb_enableradial.IsChecked = true;
                     cb_enablelinear.IsChecked = false;
                     rb_gradient.IsChecked = true;
                     gb_lineargradient.IsEnabled = true;
@@ -129,7 +129,7 @@ namespace EasyCreateCard4
             gb_radialgradient.Header = MainWindow.CurrentLanguage[102];
 
             cb_enablelinear.Content = MainWindow.CurrentLanguage[103];
-            cb_enablegradient.Content = MainWindow.CurrentLanguage[103];
+            cb_enableradial.Content = MainWindow.CurrentLanguage[103];
 
             ep_border.Header = MainWindow.CurrentLanguage[348];
 
@@ -230,13 +230,13 @@ namespace EasyCreateCard4
                 bt_radialgradient.IsEnabled = false;
                 bt_lineargradient.IsEnabled = true;
 
-                cb_enablegradient.IsChecked = false;
+                cb_enableradial.IsChecked = false;
 
                 element.GradientType = GradientType.Linear;
             }
         }
 
-        private void cb_enablegradient_Click(object sender, RoutedEventArgs e)
+        private void cb_enableradial_Click(object sender, RoutedEventArgs e)
         {
             if (element != null)
             {

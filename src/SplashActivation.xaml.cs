@@ -18,14 +18,14 @@ namespace EasyCreateCard4
         #endregion// FIELDS
 
         #region// PROPERTIES        
-        public MainWindow MainFile { get; set; }
+        public MainWindow MainWindow { get; set; }
         #endregion// PROPERTIES
 
         #region CONSTRUCTOR
         public SplashActivation(MainWindow main)
         {
             InitializeComponent();
-            MainFile = main;
+            MainWindow = main;
             LoadLanguage();
         }
         #endregion// CONSTRUCTOR
@@ -35,10 +35,10 @@ namespace EasyCreateCard4
         #region// EVENTS
         private void LoadLanguage()
         {
-            this.lbl_desc.Text = MainFile.CurrentLanguage[335];
-            this.lbl_quit.Content = MainFile.CurrentLanguage[12];
-            this.lbl_activate.Content = MainFile.CurrentLanguage[200];
-            this.lbl_website.Content = MainFile.CurrentLanguage[381];
+            this.lbl_desc.Text = MainWindow.CurrentLanguage[335];
+            this.lbl_quit.Content = MainWindow.CurrentLanguage[12];
+            this.lbl_activate.Content = MainWindow.CurrentLanguage[200];
+            this.lbl_website.Content = MainWindow.CurrentLanguage[381];
         }
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
@@ -54,13 +54,13 @@ namespace EasyCreateCard4
         private void bt_activate_Click(object sender, RoutedEventArgs e)
         {
 
-            Activation activation = new Activation(MainFile);
+            Activation activation = new Activation(MainWindow);
             activation.ShowDialog();
         }
 
         private void lbl_website_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            Process.Start(MainFile.CurrentLanguage[385]);
+            Process.Start(MainWindow.CurrentLanguage[385]);
         }
 
         private void lbl_website_MouseEnter(object sender, MouseEventArgs e)

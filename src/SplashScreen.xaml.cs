@@ -17,7 +17,7 @@ namespace EasyCreateCard4
         #region// PROPERTIES
         public Language Languages { get; private set; }
         public string[] CurrentLanguage { get; set; }
-        public MainWindow MainFile { get; set; }
+        public MainWindow MainWindow { get; set; }
         public ConfigFile Config { get; private set; }
         #endregion// PROPERTIES
 
@@ -34,19 +34,19 @@ namespace EasyCreateCard4
         #region// EVENTS
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            MainFile = new MainWindow();
-            MainFile.SplashScreen = this;
+            MainWindow = new MainWindow();
+            MainWindow.SplashScreen = this;
 
-            Utils.MainWindow = MainFile;
+            Utils.MainWindow = MainWindow;
 
-            Config = new ConfigFile(MainFile);
+            Config = new ConfigFile(MainWindow);
             Config.FirstLoad();
-            MainFile.CurrentLanguage = CurrentLanguage;
+            MainWindow.CurrentLanguage = CurrentLanguage;
             Config.LoadConfig();
             Config.SaveConfig();
-            MainFile.CurrentLanguage = CurrentLanguage;
+            MainWindow.CurrentLanguage = CurrentLanguage;
             this.lbl_develop.Content = CurrentLanguage[0];
-            MainFile.Show();
+            MainWindow.Show();
         }
         #endregion// EVENTS
 

@@ -21,17 +21,17 @@ namespace EasyCreateCard4
 
         #region Contructor and loaded event
         // Contructor
-        public TextControl(MainWindow mnFile)
+        public TextControl(MainWindow main)
         {
             InitializeComponent();
 
             // Load fonts
-            System.Threading.Thread thLoad = new System.Threading.Thread(new System.Threading.ThreadStart(LoadPolices));
+            System.Threading.Thread thLoad = new System.Threading.Thread(new System.Threading.ThreadStart(LoadFonts));
             thLoad.Start();
 
             ep_tilt.Margin = new Thickness(ep_shadow.Margin.Left, ep_shadow.Margin.Top + 30, 0, 0);
 
-            this.MainWindow = mnFile;
+            this.MainWindow = main;
 
             // Load language
             this.LoadLanguage();
@@ -44,7 +44,7 @@ namespace EasyCreateCard4
 
         #region Load fonts
         // To load all fonts
-        private void LoadPolices() // Will be call by thread
+        private void LoadFonts() // Will be call by thread
         {
            List<string> fontLst = new List<string>();
 
@@ -171,7 +171,7 @@ namespace EasyCreateCard4
 
             // Set text
             this.txt_text.Text = element.Content;
-            this.cb_fonts.Text = element.Police.ToString();
+            this.cb_fonts.Text = element.FontFamily.ToString();
             this.tb_fontsize.Value = element.FontSize;
             this.rec_textcolor.Fill = new SolidColorBrush(element.TextColor); // Color text
             this.tb_textopacity.Value = element.TextOpacity;
@@ -244,7 +244,7 @@ namespace EasyCreateCard4
            if (element != null && selItem != null)
            {
                element.FamilyName = selItem.Content.ToString();
-               element.Police = new System.Windows.Media.FontFamily(selItem.Content.ToString());
+               element.FontFamily = new System.Windows.Media.FontFamily(selItem.Content.ToString());
            }
         }
 

@@ -25,13 +25,13 @@ namespace EasyCreateCard4
                 SetNewSize();
             }
         }
-        public FontFamily Police
+        public FontFamily FontFamily
         {
-            get { return attr.Police; }
+            get { return attr.FontFamily; }
             set
             {
-                attr.Police = value;
-                textBlock.FontFamily = Police;
+                attr.FontFamily = value;
+                textBlock.FontFamily = FontFamily;
                 SetNewSize();
             }
         }
@@ -250,7 +250,7 @@ namespace EasyCreateCard4
             {
                 FamilyName = "Arial";
             }
-            Police = new FontFamily(FamilyName);
+            FontFamily = new FontFamily(FamilyName);
             FontSize = 24;
             TextColor = Colors.Black;
             TextOpacity = 100;
@@ -282,7 +282,7 @@ namespace EasyCreateCard4
         {
             if (!initialization)
             {
-                Typeface typo = new Typeface(Police, FontStyle, FontWeight, FontStretch);
+                Typeface typo = new Typeface(FontFamily, FontStyle, FontWeight, FontStretch);
                 FormattedText fm = new FormattedText(Content, System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, typo, FontSize, new SolidColorBrush(TextColor));
                 Element.Width = fm.Width + 10;
                 Element.Height = (fm.Height + 4);
@@ -334,7 +334,7 @@ namespace EasyCreateCard4
         {
             element.EnableShadows = EnableShadows;
             element.FontSize = FontSize;
-            element.Police = Police;
+            element.FontFamily = FontFamily;
             element.FamilyName = FamilyName;
             element.ShadowBlur = ShadowBlur;
             element.ShadowColor = ShadowColor;
@@ -369,7 +369,7 @@ namespace EasyCreateCard4
     public struct TextAttributes
     {
         public string Content { get; set; }
-        public FontFamily Police { get; set; }
+        public FontFamily FontFamily { get; set; }
         public double FontSize { get; set; }
         public Color TextColor { get; set; }
         public double TextOpacity { get; set; }

@@ -14,10 +14,10 @@ namespace EasyCreateCard4
         public MainWindow MainWindow { get; set; }
         public bool IsHorizontal { get; set; }
 
-        public Ruler(MainWindow mnFile)
+        public Ruler(MainWindow main)
         {
             InitializeComponent();
-            MainWindow = mnFile;
+            MainWindow = main;
 
             IsHorizontal = true;
         }
@@ -37,7 +37,7 @@ namespace EasyCreateCard4
             DrawingContext drawContext = drawingVisual.RenderOpen();
             if (IsHorizontal)
             {
-                double depX = 1 + MainWindow.Card.CardArea.TransformToAncestor(MainWindow).Transform(new Point(0, 0)).X - 8 - MainWindow.grid1.Margin.Left;
+                double depX = 1 + MainWindow.Card.CardArea.TransformToAncestor(MainWindow).Transform(new Point(0, 0)).X - 8 - MainWindow.sv_card.Margin.Left;
                 for (double x = depX; x < rtBitmap.Width; x = x + Utils.GetDpiLength(10.0 * MainWindow.Card.Zoom, MainWindow.Card.DPI))
                 {
                     drawContext.DrawRectangle(new SolidColorBrush(Colors.Black), new Pen(), new Rect((int)x, 0, 1, 20));
@@ -77,7 +77,7 @@ namespace EasyCreateCard4
             }
             else
             {
-                double depY = 1 + MainWindow.Card.CardArea.TransformToAncestor(MainWindow).Transform(new Point(0, 0)).Y - MainWindow.Ribbon.RenderSize.Height - 8 - MainWindow.grid1.Margin.Top;
+                double depY = 1 + MainWindow.Card.CardArea.TransformToAncestor(MainWindow).Transform(new Point(0, 0)).Y - MainWindow.Ribbon.RenderSize.Height - 8 - MainWindow.sv_card.Margin.Top;
                 for (double y = depY; y < rtBitmap.Height; y = y + Utils.GetDpiLength(10.0 * MainWindow.Card.Zoom, MainWindow.Card.DPI))
                 {
                     drawContext.DrawRectangle(new SolidColorBrush(Colors.Black), new Pen(), new Rect(0, (int)y, 20, 1));
@@ -132,13 +132,13 @@ namespace EasyCreateCard4
                     lbl_value.Content = Utils.GetCmLength(MainWindow.Card.CurrentElement.Location.X, MainWindow.Card.DPI) + " cm";
 
                     double depX = 0;
-                    if (MainWindow.Card.CardArea.Width * MainWindow.Card.Zoom > MainWindow.grid1.RenderSize.Width + 20)
+                    if (MainWindow.Card.CardArea.Width * MainWindow.Card.Zoom > MainWindow.sv_card.RenderSize.Width + 20)
                     {
                         depX = 10;
                     }
                     else
                     {
-                        depX = (MainWindow.grid1.RenderSize.Width - MainWindow.Card.CardArea.Width * MainWindow.Card.Zoom) / 2 - 8;
+                        depX = (MainWindow.sv_card.RenderSize.Width - MainWindow.Card.CardArea.Width * MainWindow.Card.Zoom) / 2 - 8;
                     }
                     if (MainWindow.Card.CurrentElement.GroupParent != null)
                     {
@@ -146,7 +146,7 @@ namespace EasyCreateCard4
                         lbl_value.Content = Utils.GetCmLength(MainWindow.Card.CurrentElement.Location.X + MainWindow.Card.CurrentElement.GroupParent.Location.X, MainWindow.Card.DPI) + " cm";
                     }
 
-                    double depHor = MainWindow.grid1.HorizontalOffset;
+                    double depHor = MainWindow.sv_card.HorizontalOffset;
                     rec_value.Margin = new Thickness(MainWindow.Card.CurrentElement.Location.X * MainWindow.Card.Zoom - depHor + depX, 0, 0, 0);
                     lbl_value.Margin = new Thickness(rec_value.Margin.Left + 5, lbl_value.Margin.Top, 0, 0);
                 }
@@ -155,13 +155,13 @@ namespace EasyCreateCard4
                     lbl_value.Content = Utils.GetCmLength(MainWindow.Card.CurrentElement.Location.Y, MainWindow.Card.DPI) + " cm";
 
                     double depY = 0;
-                    if (MainWindow.Card.CardArea.Height * MainWindow.Card.Zoom > MainWindow.grid1.RenderSize.Height + 20)
+                    if (MainWindow.Card.CardArea.Height * MainWindow.Card.Zoom > MainWindow.sv_card.RenderSize.Height + 20)
                     {
                         depY = 10;
                     }
                     else
                     {
-                        depY = (MainWindow.grid1.RenderSize.Height - MainWindow.Card.CardArea.Height * MainWindow.Card.Zoom) / 2 - 8;
+                        depY = (MainWindow.sv_card.RenderSize.Height - MainWindow.Card.CardArea.Height * MainWindow.Card.Zoom) / 2 - 8;
                     }
                     if (MainWindow.Card.CurrentElement.GroupParent != null)
                     {
@@ -169,7 +169,7 @@ namespace EasyCreateCard4
                         lbl_value.Content = Utils.GetCmLength(MainWindow.Card.CurrentElement.Location.Y + MainWindow.Card.CurrentElement.GroupParent.Location.Y, MainWindow.Card.DPI) + " cm";
                     }
 
-                    double depVer = MainWindow.grid1.VerticalOffset;
+                    double depVer = MainWindow.sv_card.VerticalOffset;
                     rec_value.Margin = new Thickness(0, MainWindow.Card.CurrentElement.Location.Y * MainWindow.Card.Zoom - depVer + depY, 0, 0);
                     lbl_value.Margin = new Thickness(lbl_value.Margin.Left, rec_value.Margin.Top + 5, 0, 0);
                 }

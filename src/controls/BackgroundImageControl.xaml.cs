@@ -113,11 +113,11 @@ namespace EasyCreateCard4
         /// <summary>
         /// Create a BackgroundImageControl
         /// </summary>
-        /// <param name="mnFile">Parent window</param>
-        public BackgroundImageControl(MainWindow mnFile)
+        /// <param name="main">Parent window</param>
+        public BackgroundImageControl(MainWindow main)
         {
             InitializeComponent();
-            MainWindow = mnFile;
+            MainWindow = main;
             LoadLanguage();
             filesPath = "\\data\\Templates\\";
             pathExtension = "Pr\\";
