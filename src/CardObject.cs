@@ -321,7 +321,7 @@ namespace EasyCreateCard4
         /// </summary>
         /// <param name="value">Size to convert</param>
         /// <returns></returns>
-        private double ConvertCalcul (double value)
+        private double MillimeterToPixel (double value)
         {
             return ((value / 10) / 2.54f) * MainWindow.Card.DPI;
         }

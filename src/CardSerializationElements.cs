@@ -618,7 +618,7 @@ namespace EasyCreateCard4
 
         private string ConvertFromPictureToString(BitmapSource element)
         {
-            System.IO.MemoryStream test = new System.IO.MemoryStream();
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
             BitmapEncoder encoder;
 
             if (Card.BackgroundImageExtension == ".png")
@@ -631,13 +631,13 @@ namespace EasyCreateCard4
             }
 
             encoder.Frames.Add(BitmapFrame.Create(element));
-            encoder.Save(test);
-            return Convert.ToBase64String(test.GetBuffer(), 0, (int)test.Length);
+            encoder.Save(stream);
+            return Convert.ToBase64String(stream.GetBuffer(), 0, (int)stream.Length);
         }
 
         private string ConvertFromPictureToString(BitmapSource element, string extension)
         {
-            System.IO.MemoryStream test = new System.IO.MemoryStream();
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
             BitmapEncoder encoder;
 
             if (extension == ".png")
@@ -650,18 +650,18 @@ namespace EasyCreateCard4
             }
 
             encoder.Frames.Add(BitmapFrame.Create(element));
-            encoder.Save(test);
-            return Convert.ToBase64String(test.GetBuffer(), 0, (int)test.Length);
+            encoder.Save(stream);
+            return Convert.ToBase64String(stream.GetBuffer(), 0, (int)stream.Length);
         }
 
         private BitmapSource ConvertFromStringToPicture(string picture)
         {
             byte[] bytes = Convert.FromBase64String(picture);
-            BitmapImage test = new BitmapImage();
-            test.BeginInit();
-            test.StreamSource = new MemoryStream(bytes);
-            test.EndInit();
-            return test;
+            BitmapImage image = new BitmapImage();
+            image.BeginInit();
+            image.StreamSource = new MemoryStream(bytes);
+            image.EndInit();
+            return image;
         }
 
         private void SetEffect(PictureElement pic, SavingPictureObject temp)

@@ -23,10 +23,10 @@ namespace EasyCreateCard4
         {
             if (MainWindow.Card.CurrentElement is ShapeElement)
             {
-                ShapeElement shapes = (ShapeElement)MainWindow.Card.CurrentElement;
-                if (shapes.Shape is Path)
+                ShapeElement shape = (ShapeElement)MainWindow.Card.CurrentElement;
+                if (shape.Shape is Path)
                 {
-                    txt_syntax.Text = shapes.PathData;
+                    txt_syntax.Text = shape.PathData;
                 }
             }
         }
@@ -46,16 +46,16 @@ namespace EasyCreateCard4
         {
             
             string path = "M ";
-            InputParam[] mew = new InputParam[2];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[231]);
-            mew[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[232]);
+            InputParam[] inputs = new InputParam[2];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[231]);
+            inputs[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[232]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + ",";
-                if (mew[1].ShowDialog().Value)
+                path += inputs[0].GetParameter() + ",";
+                if (inputs[1].ShowDialog().Value)
                 {
-                    path += mew[1].GetParameter() + " ";
+                    path += inputs[1].GetParameter() + " ";
                     txt_syntax.AppendText(path);
                 }
             }
@@ -64,16 +64,16 @@ namespace EasyCreateCard4
         private void bt_line_Click(object sender, RoutedEventArgs e)
         {
             string path = "L ";
-            InputParam[] mew = new InputParam[2];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[234]);
-            mew[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[235]);
+            InputParam[] inputs = new InputParam[2];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[234]);
+            inputs[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[235]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + ",";
-                if (mew[1].ShowDialog().Value)
+                path += inputs[0].GetParameter() + ",";
+                if (inputs[1].ShowDialog().Value)
                 {
-                    path += mew[1].GetParameter() + " ";
+                    path += inputs[1].GetParameter() + " ";
                     txt_syntax.AppendText(path);
                 }
             }
@@ -82,12 +82,12 @@ namespace EasyCreateCard4
         private void bt_hline_Click(object sender, RoutedEventArgs e)
         {
             string path = "H";
-            InputParam[] mew = new InputParam[1];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[236]);
+            InputParam[] inputs = new InputParam[1];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[236]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + " ";
+                path += inputs[0].GetParameter() + " ";
 
                 txt_syntax.AppendText(path);
             }
@@ -96,12 +96,12 @@ namespace EasyCreateCard4
         private void bt_vline_Click(object sender, RoutedEventArgs e)
         {
             string path = "V";
-            InputParam[] mew = new InputParam[1];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[237]);
+            InputParam[] inputs = new InputParam[1];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[237]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + " ";
+                path += inputs[0].GetParameter() + " ";
 
                 txt_syntax.AppendText(path);
             }
@@ -132,29 +132,29 @@ namespace EasyCreateCard4
         private void bt_arc_Click(object sender, RoutedEventArgs e)
         {
             string path = "A ";
-            InputParam[] mew = new InputParam[5];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[241]);
-            mew[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[242]);
-            mew[2] = new InputParam(MainWindow, MainWindow.CurrentLanguage[243]);
-            mew[3] = new InputParam(MainWindow, MainWindow.CurrentLanguage[244]);
-            mew[4] = new InputParam(MainWindow, MainWindow.CurrentLanguage[245]);
+            InputParam[] inputs = new InputParam[5];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[241]);
+            inputs[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[242]);
+            inputs[2] = new InputParam(MainWindow, MainWindow.CurrentLanguage[243]);
+            inputs[3] = new InputParam(MainWindow, MainWindow.CurrentLanguage[244]);
+            inputs[4] = new InputParam(MainWindow, MainWindow.CurrentLanguage[245]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + ",";
-                if (mew[1].ShowDialog().Value)
+                path += inputs[0].GetParameter() + ",";
+                if (inputs[1].ShowDialog().Value)
                 {
-                    path += mew[1].GetParameter() + " 45 ";
-                    if (mew[2].ShowDialog().Value)
+                    path += inputs[1].GetParameter() + " 45 ";
+                    if (inputs[2].ShowDialog().Value)
                     {
-                        path += "0 " + mew[2].GetParameter() + " ";
+                        path += "0 " + inputs[2].GetParameter() + " ";
 
-                        if (mew[3].ShowDialog().Value)
+                        if (inputs[3].ShowDialog().Value)
                         {
-                            path += mew[3].GetParameter() + ",";
-                            if (mew[4].ShowDialog().Value)
+                            path += inputs[3].GetParameter() + ",";
+                            if (inputs[4].ShowDialog().Value)
                             {
-                                path += mew[4].GetParameter() + " ";
+                                path += inputs[4].GetParameter() + " ";
 
                                 txt_syntax.AppendText(path);
                             }
@@ -168,33 +168,33 @@ namespace EasyCreateCard4
         private void bt_cubique_Click(object sender, RoutedEventArgs e)
         {
             string path = "C ";
-            InputParam[] mew = new InputParam[6];
-            mew[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[246]);
-            mew[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[247]);
-            mew[2] = new InputParam(MainWindow, MainWindow.CurrentLanguage[248]);
-            mew[3] = new InputParam(MainWindow, MainWindow.CurrentLanguage[249]);
-            mew[4] = new InputParam(MainWindow, MainWindow.CurrentLanguage[250]);
-            mew[5] = new InputParam(MainWindow, MainWindow.CurrentLanguage[251]);
+            InputParam[] inputs = new InputParam[6];
+            inputs[0] = new InputParam(MainWindow, MainWindow.CurrentLanguage[246]);
+            inputs[1] = new InputParam(MainWindow, MainWindow.CurrentLanguage[247]);
+            inputs[2] = new InputParam(MainWindow, MainWindow.CurrentLanguage[248]);
+            inputs[3] = new InputParam(MainWindow, MainWindow.CurrentLanguage[249]);
+            inputs[4] = new InputParam(MainWindow, MainWindow.CurrentLanguage[250]);
+            inputs[5] = new InputParam(MainWindow, MainWindow.CurrentLanguage[251]);
 
-            if (mew[0].ShowDialog().Value)
+            if (inputs[0].ShowDialog().Value)
             {
-                path += mew[0].GetParameter() + ",";
-                if (mew[1].ShowDialog().Value)
+                path += inputs[0].GetParameter() + ",";
+                if (inputs[1].ShowDialog().Value)
                 {
-                    path += mew[1].GetParameter() + " ";
-                    if (mew[2].ShowDialog().Value)
+                    path += inputs[1].GetParameter() + " ";
+                    if (inputs[2].ShowDialog().Value)
                     {
-                        path += mew[2].GetParameter() + ",";
+                        path += inputs[2].GetParameter() + ",";
 
-                        if (mew[3].ShowDialog().Value)
+                        if (inputs[3].ShowDialog().Value)
                         {
-                            path += mew[3].GetParameter() + " ";
-                            if (mew[4].ShowDialog().Value)
+                            path += inputs[3].GetParameter() + " ";
+                            if (inputs[4].ShowDialog().Value)
                             {
-                                path += mew[4].GetParameter() + ",";
-                                if (mew[5].ShowDialog().Value)
+                                path += inputs[4].GetParameter() + ",";
+                                if (inputs[5].ShowDialog().Value)
                                 {
-                                    path += mew[5].GetParameter() + " ";
+                                    path += inputs[5].GetParameter() + " ";
 
                                     txt_syntax.AppendText(path);
                                 }
@@ -260,9 +260,9 @@ namespace EasyCreateCard4
 
             pathborder.Data = Geometry.Parse(txt_syntax.Text);
 
-            ShapeElement Sh_element = new ShapeElement(MainWindow.Card, path, pathborder);
-            Sh_element.SetNewSize(new Point(110, 80));
-            Sh_element.PathData = txt_syntax.Text;
+            ShapeElement shape = new ShapeElement(MainWindow.Card, path, pathborder);
+            shape.SetNewSize(new Point(110, 80));
+            shape.PathData = txt_syntax.Text;
             this.MainWindow.CheckPlans();
         }
     }

@@ -279,11 +279,11 @@ namespace EasyCreateCard4
             }
         }
 
-        private void scrollViewer1_SizeChanged(object sender, SizeChangedEventArgs e)
+        private void sv_left_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             if (grid_left != null)
             {
-                grid_left.Height = scrollViewer1.Height;
+                grid_left.Height = sv_left.Height;
             }
         }
         private void bt_delete_Click(object sender, RoutedEventArgs e)

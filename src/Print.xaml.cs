@@ -36,8 +36,8 @@ namespace EasyCreateCard4
         private void CreateDocument()
         {
             Grid grid = new Grid();
-            grid.Width = ConvertCalcul(this.MainWindow.Card.PrintSheetSize.X);
-            grid.Height = ConvertCalcul(this.MainWindow.Card.PrintSheetSize.Y);
+            grid.Width = MillimeterToPixel(this.MainWindow.Card.PrintSheetSize.X);
+            grid.Height = MillimeterToPixel(this.MainWindow.Card.PrintSheetSize.Y);
 
             ImageSource source = this.MainWindow.Card.RenderToBitmap();
 
@@ -46,17 +46,17 @@ namespace EasyCreateCard4
                 for (int y = 0; y < this.MainWindow.Card.PrintRepetition.Y; y++)
                 {
                     Image img = new Image();
-                    img.Width = ConvertCalcul(this.MainWindow.Card.MillimeterCardSize.X);
-                    img.Height = ConvertCalcul(this.MainWindow.Card.MillimeterCardSize.Y);
+                    img.Width = MillimeterToPixel(this.MainWindow.Card.MillimeterCardSize.X);
+                    img.Height = MillimeterToPixel(this.MainWindow.Card.MillimeterCardSize.Y);
                     img.Source = source;
 
                     double top;
                     double left;
-                    if (x >= 1) left = (x * img.Width) + (ConvertCalcul(this.MainWindow.Card.PrintCardMargin.X)) * x;
+                    if (x >= 1) left = (x * img.Width) + (MillimeterToPixel(this.MainWindow.Card.PrintCardMargin.X)) * x;
                     else left = (x * img.Width);
-                    if (y >= 1) top = (y * img.Height) + (ConvertCalcul(this.MainWindow.Card.PrintCardMargin.Y)) * y;
+                    if (y >= 1) top = (y * img.Height) + (MillimeterToPixel(this.MainWindow.Card.PrintCardMargin.Y)) * y;
                     else top = (y * img.Height);
-                    img.Margin = new Thickness(left + ConvertCalcul(this.MainWindow.Card.PrintSheetMargin.X), top + ConvertCalcul(this.MainWindow.Card.PrintSheetMargin.Y), 0, 0);
+                    img.Margin = new Thickness(left + MillimeterToPixel(this.MainWindow.Card.PrintSheetMargin.X), top + MillimeterToPixel(this.MainWindow.Card.PrintSheetMargin.Y), 0, 0);
                     img.VerticalAlignment = System.Windows.VerticalAlignment.Top;
                     img.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
 
@@ -78,7 +78,7 @@ namespace EasyCreateCard4
             dv_main.Document = fixedDoc;
         }
 
-        private double ConvertCalcul(double value)
+        private double MillimeterToPixel(double value)
         {
             return ((value / 10) / 2.54f) * this.MainWindow.Card.DPI;
         }

@@ -479,9 +479,9 @@ namespace EasyCreateCard4
         /// ScrollViwer Event
         /// 
         /// </summary>
-        private void scrollViewer1_SizeChanged(object sender, SizeChangedEventArgs e)
+        private void sv_left_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            left_grid.Height = scrollViewer1.Height;
+            left_grid.Height = sv_left.Height;
         }
     }
 }

@@ -26,30 +26,30 @@ namespace EasyCreateCard4
             this.effects = AvailableEffects.Effects;
 
             // Thumbnails, in the list's order
-            this.image1.Source = new BitmapImage(Utils.GetUriPath("images/blur.png"));
-            this.image2.Source = AvailableEffects.Pictures[0];
-            this.image3.Source = AvailableEffects.Pictures[1];
-            this.image4.Source = AvailableEffects.Pictures[3];
-            this.image5.Source = AvailableEffects.Pictures[2];
-            this.image6.Source = AvailableEffects.Pictures[8];
-            this.image7.Source = AvailableEffects.Pictures[5];
-            this.image8.Source = AvailableEffects.Pictures[4];
-            this.image9.Source = AvailableEffects.Pictures[6];
-            this.image10.Source = AvailableEffects.Pictures[7];
+            this.img_blur.Source = new BitmapImage(Utils.GetUriPath("images/blur.png"));
+            this.img_grayscale.Source = AvailableEffects.Pictures[0];
+            this.img_pencil.Source = AvailableEffects.Pictures[1];
+            this.img_sharpen.Source = AvailableEffects.Pictures[3];
+            this.img_emboss.Source = AvailableEffects.Pictures[2];
+            this.img_invert.Source = AvailableEffects.Pictures[8];
+            this.img_radialblur.Source = AvailableEffects.Pictures[5];
+            this.img_water.Source = AvailableEffects.Pictures[4];
+            this.img_noise.Source = AvailableEffects.Pictures[6];
+            this.img_indianink.Source = AvailableEffects.Pictures[7];
         }
 
         public void LoadLanguage()
         {
-            this.label1.Content = this.MainWindow.CurrentLanguage[42];
-            this.label2.Content = this.MainWindow.CurrentLanguage[43];
-            this.label3.Content = this.MainWindow.CurrentLanguage[44];
-            this.label4.Content = this.MainWindow.CurrentLanguage[45];
-            this.label5.Content = this.MainWindow.CurrentLanguage[46];
-            this.label6.Content = this.MainWindow.CurrentLanguage[47];
-            this.label7.Content = this.MainWindow.CurrentLanguage[48];
-            this.label8.Content = this.MainWindow.CurrentLanguage[49];
-            this.label9.Content = this.MainWindow.CurrentLanguage[50];
-            this.label10.Content = this.MainWindow.CurrentLanguage[51];
+            this.lbl_blur.Content = this.MainWindow.CurrentLanguage[42];
+            this.lbl_grayscale.Content = this.MainWindow.CurrentLanguage[43];
+            this.lbl_pencil.Content = this.MainWindow.CurrentLanguage[44];
+            this.lbl_sharpen.Content = this.MainWindow.CurrentLanguage[45];
+            this.lbl_emboss.Content = this.MainWindow.CurrentLanguage[46];
+            this.lbl_invert.Content = this.MainWindow.CurrentLanguage[47];
+            this.lbl_radialblur.Content = this.MainWindow.CurrentLanguage[48];
+            this.lbl_water.Content = this.MainWindow.CurrentLanguage[49];
+            this.lbl_noise.Content = this.MainWindow.CurrentLanguage[50];
+            this.lbl_indianink.Content = this.MainWindow.CurrentLanguage[51];
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

@@ -507,16 +507,16 @@ namespace EasyCreateCard4
             {
                 GeometryGroup g = new GeometryGroup();
                 g.Children.Add(new RectangleGeometry(new Rect(0, 0, MainWindow.Card.CardArea.Width, MainWindow.Card.CardArea.Height)));
-                GeometryDrawing aBorderDrawing = new GeometryDrawing(CardBackground.LinearGradientTemp, null, g);
-                aGroup.Children.Add(aBorderDrawing);
+                GeometryDrawing gradientDrawing = new GeometryDrawing(CardBackground.LinearGradientTemp, null, g);
+                aGroup.Children.Add(gradientDrawing);
             }
             // Is a radial gradient effect
             if (CardBackground.GradientType == GradientType.Radial)
             {
                 GeometryGroup g = new GeometryGroup();
                 g.Children.Add(new RectangleGeometry(new Rect(0, 0, MainWindow.Card.CardArea.Width, MainWindow.Card.CardArea.Height)));
-                GeometryDrawing aBorderDrawing = new GeometryDrawing(CardBackground.RadialGradientTemp, null, g);
-                aGroup.Children.Add(aBorderDrawing);
+                GeometryDrawing gradientDrawing = new GeometryDrawing(CardBackground.RadialGradientTemp, null, g);
+                aGroup.Children.Add(gradientDrawing);
             }
 
 
@@ -685,7 +685,7 @@ namespace EasyCreateCard4
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void tb_ymargin_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        private void tb_rotation_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             lbl_rotationvalue.Content = Math.Round(tb_rotation.Value).ToString() + " °";
             BackgroundRotation = tb_rotation.Value;
