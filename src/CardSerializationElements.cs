@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.IO;
@@ -538,7 +537,7 @@ namespace EasyCreateCard4
             MainWindow.bgControl.BackgroundRotation = Card.BackgroundRotation;
             MainWindow.bgControl.BackgroundImageExtension = Card.BackgroundImageExtension;
             MainWindow.Card.GridEnabled = Card.GridEnabled;
-            ((ToggleButton)MainWindow.bt_options_grid).IsChecked = Card.GridEnabled;
+            MainWindow.bt_options_grid.IsChecked = Card.GridEnabled;
             MainWindow.Card.GridValue = Card.GridValue;
             MainWindow.Card.PrintSheetSize = Card.PrintSheetSize;
             MainWindow.Card.PrintCardMargin = Card.PrintCardMargin;

@@ -466,16 +466,16 @@ namespace EasyCreateCard4
                         this.CheckPlans();
                         break;
                     case Key.Left: //Left
-                        this.Card.CurrentElement.Location = new Point((double)this.Card.CurrentElement.Location.X - 1d, this.Card.CurrentElement.Location.Y);
+                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X - 1d, this.Card.CurrentElement.Location.Y);
                         break;
                     case Key.Right: //Right
-                        this.Card.CurrentElement.Location = new Point((double)this.Card.CurrentElement.Location.X + 1d, this.Card.CurrentElement.Location.Y);
+                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X + 1d, this.Card.CurrentElement.Location.Y);
                         break;
                     case Key.Up: //Up
-                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X, (double)this.Card.CurrentElement.Location.Y - 1d);
+                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X, this.Card.CurrentElement.Location.Y - 1d);
                         break;
                     case Key.Down: //Down
-                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X, (double)this.Card.CurrentElement.Location.Y + 1d);
+                        this.Card.CurrentElement.Location = new Point(this.Card.CurrentElement.Location.X, this.Card.CurrentElement.Location.Y + 1d);
                         break;
                 }
             }
@@ -1020,7 +1020,7 @@ namespace EasyCreateCard4
             else if (this.Card.CardArea.Background.GetType() != typeof(SolidColorBrush))
             {
                 this.backgroundScale = new Point(this.backgroundScale.X * -1, this.backgroundScale.Y);
-                this.Card.CardArea.Background.Transform = new ScaleTransform(this.backgroundScale.X, this.backgroundScale.Y, (double)this.Card.CardArea.Width / 2d, (double)this.Card.CardArea.Height / 2d);
+                this.Card.CardArea.Background.Transform = new ScaleTransform(this.backgroundScale.X, this.backgroundScale.Y, this.Card.CardArea.Width / 2d, this.Card.CardArea.Height / 2d);
             }
         }
 
@@ -1034,7 +1034,7 @@ namespace EasyCreateCard4
             else  if (this.Card.CardArea.Background.GetType() != typeof(SolidColorBrush))
             {
                 this.backgroundScale = new Point(this.backgroundScale.X, this.backgroundScale.Y * -1);
-                this.Card.CardArea.Background.Transform = new ScaleTransform(this.backgroundScale.X, this.backgroundScale.Y, (double)this.Card.CardArea.Width / 2d, (double)this.Card.CardArea.Height / 2d);
+                this.Card.CardArea.Background.Transform = new ScaleTransform(this.backgroundScale.X, this.backgroundScale.Y, this.Card.CardArea.Width / 2d, this.Card.CardArea.Height / 2d);
             }
         }
 
@@ -1363,7 +1363,7 @@ namespace EasyCreateCard4
                 shape.Solid_Color = element.TextColor;
                 shape.SolidColorTemp = shape.ShapeColor;
                 shape.PathData = pathGeom.ToString(CultureInfo.InvariantCulture);
-                shape.SetNewSize(new Point(formattedText.Width / 1.024999976158142d, formattedText.Height / 1.899999976158142d));
+                shape.SetNewSize(new Point(formattedText.Width / 1.025f, formattedText.Height / 1.9f));
                 shape.Location = element.Location;
                 shape.Rotation = element.Rotation;
                 shape.ShapeOpacity = element.TextOpacity;
@@ -1630,7 +1630,7 @@ namespace EasyCreateCard4
             if (this.lbl_zoomvalue != null)
             {
                 this.lbl_zoomvalue.Content = Math.Round(slid_zoom.Value).ToString() + " %";
-                this.Card.Zoom = (double)slid_zoom.Value / 100d;
+                this.Card.Zoom = slid_zoom.Value / 100d;
                 ScaleTransform trans = new ScaleTransform(this.Card.Zoom, this.Card.Zoom);
                 this.Card.CardArea.LayoutTransform = trans;
 

@@ -201,7 +201,7 @@ namespace EasyCreateCard4
         {
             if (element != null)
             {
-                lbl_rotationvalue.Content = Math.Round((double)tb_rotation.Value).ToString() + " °";
+                lbl_rotationvalue.Content = Math.Round(tb_rotation.Value).ToString() + " °";
                 element.Rotation = tb_rotation.Value;
             }
         }
@@ -210,8 +210,8 @@ namespace EasyCreateCard4
         {
             if (element != null)
             {
-                lbl_opacityvalue.Content = Math.Round((double)tb_opacity.Value).ToString() + " %";
-                element.Opacity = (double)tb_opacity.Value;
+                lbl_opacityvalue.Content = Math.Round(tb_opacity.Value).ToString() + " %";
+                element.Opacity = tb_opacity.Value;
             }
         }
         #endregion
@@ -241,7 +241,7 @@ namespace EasyCreateCard4
             if (element != null)
             {
                 lbl_borderthicknessvalue.Content = tb_borderthickness.Value.ToString("0.0");
-                element.BorderThickness = (double)tb_borderthickness.Value;
+                element.BorderThickness = tb_borderthickness.Value;
             }
         }
 
@@ -249,8 +249,8 @@ namespace EasyCreateCard4
         {
             if (element != null)
             {
-                lbl_borderopacityvalue.Content = Math.Round((double)tb_borderopacity.Value).ToString();
-                element.BorderOpacity = (double)tb_borderopacity.Value;
+                lbl_borderopacityvalue.Content = Math.Round(tb_borderopacity.Value).ToString();
+                element.BorderOpacity = tb_borderopacity.Value;
             }
         }
 
@@ -263,8 +263,8 @@ namespace EasyCreateCard4
         {
             if (element != null)
             {
-                lbl_dashlengthvalue.Content = Math.Round((double)tb_dashlength.Value).ToString();
-                element.DashLength = (double)tb_dashlength.Value;
+                lbl_dashlengthvalue.Content = Math.Round(tb_dashlength.Value).ToString();
+                element.DashLength = tb_dashlength.Value;
                 element.DashArray = new double[] { element.DashLength, element.DashSpacing };
             }
         }
@@ -273,8 +273,8 @@ namespace EasyCreateCard4
         {
             if (element != null)
             {
-                lbl_dashspacingvalue.Content = Math.Round((double)tb_dashspacing.Value).ToString();
-                element.DashSpacing = (double)tb_dashspacing.Value;
+                lbl_dashspacingvalue.Content = Math.Round(tb_dashspacing.Value).ToString();
+                element.DashSpacing = tb_dashspacing.Value;
                 element.DashArray = new double[] { element.DashLength, element.DashSpacing };
             }
         }

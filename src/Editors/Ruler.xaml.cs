@@ -30,7 +30,7 @@ namespace EasyCreateCard4
 
         public void DrawRuler()
         {
-            RenderTargetBitmap rtBitmap = new RenderTargetBitmap((Int32)(RenderSize.Width), (Int32)RenderSize.Height,
+            RenderTargetBitmap rtBitmap = new RenderTargetBitmap((int)RenderSize.Width, (int)RenderSize.Height,
                 96, 96, PixelFormats.Pbgra32);
 
             DrawingVisual drawingVisual = new DrawingVisual();

@@ -191,8 +191,8 @@ namespace EasyCreateCard4
         {
             this.mainTotal = total;
             this.mainReceived = received;
-            double r = (double)received / (double)1048576;
-            double t = (double)total / (double)1048576;
+            double r = (double)received / 1048576;
+            double t = (double)total / 1048576;
             lbl_octets.Content = r.ToString("0.00") + " Mo" + MainWindow.CurrentLanguage[365] + t.ToString("0.00") + " Mo";
         }
 
