@@ -82,8 +82,7 @@ namespace EasyCreateCard4
 
         public void RemoveElement(DrawableObject element)
         {
-            Point loc;
-            loc = new Point(this.Location.X + element.Location.X, this.Location.Y + element.Location.Y);
+            Point loc = new Point(this.Location.X + element.Location.X, this.Location.Y + element.Location.Y);
             Objects.Remove(element);
             Element.Children.Remove(element.Element);
             element.AddChildrenBase();

@@ -1631,8 +1631,7 @@ namespace EasyCreateCard4
             {
                 this.lbl_zoomvalue.Content = Math.Round(slid_zoom.Value).ToString() + " %";
                 this.Card.Zoom = slid_zoom.Value / 100d;
-                ScaleTransform trans = new ScaleTransform(this.Card.Zoom, this.Card.Zoom);
-                this.Card.CardArea.LayoutTransform = trans;
+                this.Card.CardArea.LayoutTransform = new ScaleTransform(this.Card.Zoom, this.Card.Zoom);
 
                 this.ruler_top.DrawRuler();
                 this.ruler_left.DrawRuler();

@@ -68,10 +68,8 @@ namespace EasyCreateCard4
             LinearGradientBrush bgR = new LinearGradientBrush();
             bgR.StartPoint = new Point(0, 0.5);
             bgR.EndPoint = new Point(1, 0.5);
-            GradientStop gStop = new GradientStop(Color.FromArgb(0, 199, 199, 255), 0.0);
-            GradientStop gStop2 = new GradientStop(Color.FromArgb(190, 226, 240, 255), 1.0);
-            bgR.GradientStops.Add(gStop);
-            bgR.GradientStops.Add(gStop2);
+            bgR.GradientStops.Add(new GradientStop(Color.FromArgb(0, 199, 199, 255), 0.0));
+            bgR.GradientStops.Add(new GradientStop(Color.FromArgb(190, 226, 240, 255), 1.0));
             rec.Fill = bgR;
 
             selectedRectangle = rec;

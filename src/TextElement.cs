@@ -52,8 +52,7 @@ namespace EasyCreateCard4
             set
             {
                 attr.TextColor = value;
-                SolidColorBrush br = new SolidColorBrush(TextColor);
-                textBlock.Foreground = br;
+                textBlock.Foreground = new SolidColorBrush(TextColor);
             }
         }
         public double TextOpacity

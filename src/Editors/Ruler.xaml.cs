@@ -119,8 +119,7 @@ namespace EasyCreateCard4
             drawContext.Close();
             rtBitmap.Render(drawingVisual);
 
-            RenderTargetBitmap bmp = (RenderTargetBitmap)rtBitmap.Clone();
-            Background = new ImageBrush(bmp);
+            Background = new ImageBrush(rtBitmap.Clone());
         }
 
         public void SetCurrentElementPosition()
@@ -190,8 +189,7 @@ namespace EasyCreateCard4
                 lbl_value.Margin = new Thickness(2, 0, 0, 0);
                 main_grid.Width = 26;
                 main_grid.Height = double.NaN;
-                RotateTransform trans = new RotateTransform(90, 13, 13);
-                lbl_value.LayoutTransform = trans;
+                lbl_value.LayoutTransform = new RotateTransform(90, 13, 13);
             }
         }
 
