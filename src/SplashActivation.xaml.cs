@@ -13,10 +13,6 @@ namespace EasyCreateCard4
     /// </summary>
     public partial class SplashActivation : Window
     {
-        #region// FIELDS
-
-        #endregion// FIELDS
-
         #region// PROPERTIES        
         public MainWindow MainWindow { get; set; }
         #endregion// PROPERTIES
@@ -73,8 +69,5 @@ namespace EasyCreateCard4
             lbl_website.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 160, 209));
         }
         #endregion// EVENTS
-
-        #region// METHODS
-        #endregion// METHODS        
     }
 }

@@ -10,10 +10,6 @@ namespace EasyCreateCard4
     /// </summary>
     public partial class SplashScreen : Window
     {
-        #region// FIELDS
-
-        #endregion// FIELDS
-
         #region// PROPERTIES
         public Language Languages { get; private set; }
         public string[] CurrentLanguage { get; set; }
@@ -49,8 +45,5 @@ namespace EasyCreateCard4
             MainWindow.Show();
         }
         #endregion// EVENTS
-
-        #region// METHODS
-        #endregion// METHODS
     }
 }

@@ -12,10 +12,6 @@ namespace EasyCreateCard4
     /// </summary>
     public partial class UpdateForm : Window
     {
-        #region// FIELDS
-
-        #endregion// FIELDS
-
         #region// PROPERTIES
         public Updating Update { get; set; }
         public MainWindow MainWindow { get; set; }
@@ -80,9 +76,5 @@ namespace EasyCreateCard4
             downloadForm.ShowDialog();
         }
         #endregion// EVENTS
-
-        #region// METHODS
-
-        #endregion// METHODS
     }
 }

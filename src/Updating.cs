@@ -12,7 +12,7 @@ namespace EasyCreateCard4
     /// </summary>
     public sealed class Updating
     {
-        #region Enumerator
+        #region Variables
 
         private XmlSerializer xml;
         #endregion

@@ -23,7 +23,7 @@ namespace EasyCreateCard4
 
         public MainWindow MainWindow { get; set; }
 
-        #region Reset
+        #region Language
         public void LoadLanguage()
         {
             Title = MainWindow.CurrentLanguage[299];
