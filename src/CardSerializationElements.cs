@@ -1,11 +1,9 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.IO;
 using System.Xml.Serialization;
-using System.Windows.Shapes;
 using System.Windows.Media.Effects;
 
 namespace EasyCreateCard4

@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Input;
-using System.Windows.Media.Imaging;
 
 namespace EasyCreateCard4
 {

@@ -1,6 +1,3 @@
-using System.Windows;
-using System.Windows.Media.Imaging;
-
 namespace EasyCreateCard4
 {
     /// <summary>

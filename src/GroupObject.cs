@@ -1,15 +1,8 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Windows.Media;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Input;
-using Microsoft.Win32;
-using System.Windows.Resources;
 
 namespace EasyCreateCard4
 {

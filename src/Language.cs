@@ -1,20 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.ComponentModel;
-using System.Drawing;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Media;
-using System.Windows.Media.Imaging;
-using System.Windows.Shapes;
-using System.Windows.Threading;
-using System.Xml.Serialization;
-using System.Xml.XPath;
-using System.Windows.Controls.Ribbon;
-using Microsoft.Win32;
-using System.Windows.Forms;
-using System.Threading;
 
 namespace EasyCreateCard4
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Resources;
 
 namespace EasyCreateCard4
 {

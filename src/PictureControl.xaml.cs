@@ -1,10 +1,7 @@
 using System;
-using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
-using System.Windows.Media.Effects;
-using EasyCreateCard4;
 using System.Windows.Forms;
 
 namespace EasyCreateCard4

@@ -1,10 +1,8 @@
 using System;
-using Microsoft.Win32;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Collections.Generic;
-using System.Windows.Media.Effects;
 using System.Windows.Input;
 using System.Windows.Shapes;
 

@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Forms;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Controls;

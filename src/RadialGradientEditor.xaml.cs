@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Controls;
-using System.Windows.Shapes;
 using System.Windows.Forms;
 
 

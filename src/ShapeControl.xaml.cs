@@ -2,13 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using System.Windows.Media.Imaging;
-using System.Windows.Media.Effects;
-using System.Windows.Controls.Primitives;
-using Microsoft.Win32;
-using System.Windows.Ink;
-using System.Windows.Interop;
-using System.Security.Cryptography;
 
 namespace EasyCreateCard4
 {

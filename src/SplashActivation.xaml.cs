@@ -1,9 +1,6 @@
-using System.Media;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using System.Windows.Resources;
 using System.Diagnostics;
 
 namespace EasyCreateCard4

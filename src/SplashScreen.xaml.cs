@@ -1,7 +1,4 @@
-using System.Media;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Resources;
 
 namespace EasyCreateCard4
 {

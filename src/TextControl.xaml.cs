@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
 using System.Windows.Media;
-using System.Windows.Media.Effects;
-using System.Windows.Forms;
 
 namespace EasyCreateCard4
 {

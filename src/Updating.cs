@@ -1,9 +1,6 @@
-using System;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
-using System.Windows.Forms;
-using System.Windows;
 
 namespace EasyCreateCard4
 {

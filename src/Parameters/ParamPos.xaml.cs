@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Xceed.Wpf.Toolkit;
-using System.Security.Policy;
 
 namespace EasyCreateCard4
 {

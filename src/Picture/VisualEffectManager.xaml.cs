@@ -1,8 +1,6 @@
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Effects;
-using System.Windows.Threading;
 
 namespace EasyCreateCard4
 {

@@ -1,14 +1,11 @@
 using System;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Media.Animation;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Threading;
-using System.Net.NetworkInformation;
 
 namespace EasyCreateCard4
 {
