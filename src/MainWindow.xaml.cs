@@ -1287,17 +1287,17 @@ namespace EasyCreateCard4
         //Arc
         private void bt_shapes_arccercle_Click(object sender, RoutedEventArgs e)
         {
-            Path etiquettePath = new Path();
-            etiquettePath.Stroke = new SolidColorBrush(Colors.Black);
-            etiquettePath.Fill = new SolidColorBrush(Colors.White);
-            etiquettePath.Stretch = Stretch.Fill;
-            etiquettePath.Data = Geometry.Parse("M 0,100 A 20,20 45 0 1 140,100 H120 A 20,20 45 0 0 20,100 H0");
-            Path etiquettePathOutline = new Path();
-            etiquettePathOutline.Stroke = new SolidColorBrush(Colors.Black);
-            etiquettePathOutline.Fill = null;
-            etiquettePathOutline.Stretch = Stretch.Fill;
-            etiquettePathOutline.Data = etiquettePath.Data;
-            ShapeElement shape = new ShapeElement(this.Card, etiquettePath, etiquettePathOutline);
+            Path path = new Path();
+            path.Stroke = new SolidColorBrush(Colors.Black);
+            path.Fill = new SolidColorBrush(Colors.White);
+            path.Stretch = Stretch.Fill;
+            path.Data = Geometry.Parse("M 0,100 A 20,20 45 0 1 140,100 H120 A 20,20 45 0 0 20,100 H0");
+            Path pathOutline = new Path();
+            pathOutline.Stroke = new SolidColorBrush(Colors.Black);
+            pathOutline.Fill = null;
+            pathOutline.Stretch = Stretch.Fill;
+            pathOutline.Data = path.Data;
+            ShapeElement shape = new ShapeElement(this.Card, path, pathOutline);
             shape.SetNewSize(new Point(110, 80));
             shape.PathData = "M 0,100 A 20,20 45 0 1 140,100 H120 A 20,20 45 0 0 20,100 H0";
             this.CheckPlans();
@@ -1306,17 +1306,17 @@ namespace EasyCreateCard4
         //Tiret
         private void bt_shapes_tiret_Click(object sender, RoutedEventArgs e)
         {
-            Path etiquettePath = new Path();
-            etiquettePath.Stroke = new SolidColorBrush(Colors.Black);
-            etiquettePath.Fill = new SolidColorBrush(Colors.White);
-            etiquettePath.Stretch = Stretch.Fill;
-            etiquettePath.Data = Geometry.Parse("M 50,50 H150 A 20,20 45 0 1 150,100 H50 A 20,20 45 0 1 50,50");
-            Path etiquettePathOutline = new Path();
-            etiquettePathOutline.Stroke = new SolidColorBrush(Colors.Black);
-            etiquettePathOutline.Fill = null;
-            etiquettePathOutline.Stretch = Stretch.Fill;
-            etiquettePathOutline.Data = etiquettePath.Data;
-            ShapeElement shape = new ShapeElement(this.Card, etiquettePath, etiquettePathOutline);
+            Path path = new Path();
+            path.Stroke = new SolidColorBrush(Colors.Black);
+            path.Fill = new SolidColorBrush(Colors.White);
+            path.Stretch = Stretch.Fill;
+            path.Data = Geometry.Parse("M 50,50 H150 A 20,20 45 0 1 150,100 H50 A 20,20 45 0 1 50,50");
+            Path pathOutline = new Path();
+            pathOutline.Stroke = new SolidColorBrush(Colors.Black);
+            pathOutline.Fill = null;
+            pathOutline.Stretch = Stretch.Fill;
+            pathOutline.Data = path.Data;
+            ShapeElement shape = new ShapeElement(this.Card, path, pathOutline);
             shape.SetNewSize(new Point(100, 32));
             shape.PathData = "M 50,50 H150 A 20,20 45 0 1 150,100 H50 A 20,20 45 0 1 50,50";
             this.CheckPlans();
