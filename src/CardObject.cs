@@ -274,45 +274,44 @@ namespace EasyCreateCard4
             //Create Image
             BitmapSource img = RenderToBitmap (); 
  
-            FileStream fs = new FileStream ("card.png", FileMode.Create);
-
-            PngBitmapEncoder png = new PngBitmapEncoder ();
-            png.Frames.Add (BitmapFrame.Create (img));
-
-            png.Save (fs);
-            fs.Position = 0;
-            System.Drawing.Bitmap b = new System.Drawing.Bitmap (fs);
-
-            //Write images on page (with Print Settings)
-            for (int x = 0; x < MainWindow.Card.PrintRepetition.X; x++)
+            using (FileStream fs = new FileStream ("card.png", FileMode.Create))
             {
-                for (int y = 0; y < MainWindow.Card.PrintRepetition.Y; y++)
+                PngBitmapEncoder png = new PngBitmapEncoder ();
+                png.Frames.Add (BitmapFrame.Create (img));
+
+                png.Save (fs);
+                fs.Position = 0;
+                using (System.Drawing.Bitmap b = new System.Drawing.Bitmap (fs))
                 {
-                    double px;
-                    double py;
+                    //Write images on page (with Print Settings)
+                    for (int x = 0; x < MainWindow.Card.PrintRepetition.X; x++)
+                    {
+                        for (int y = 0; y < MainWindow.Card.PrintRepetition.Y; y++)
+                        {
+                            double px;
+                            double py;
 
-                    if (x >= 1)
-                        px = ((x) * MillimeterCardSize.X * pdfFactor) + (MainWindow.Card.PrintCardMargin.X * pdfFactor * x) + (MainWindow.Card.PrintSheetMargin.X * pdfFactor);
-                    else
-                        px = ((x) * MillimeterCardSize.X * pdfFactor) + (MainWindow.Card.PrintSheetMargin.X * pdfFactor);
+                            if (x >= 1)
+                                px = ((x) * MillimeterCardSize.X * pdfFactor) + (MainWindow.Card.PrintCardMargin.X * pdfFactor * x) + (MainWindow.Card.PrintSheetMargin.X * pdfFactor);
+                            else
+                                px = ((x) * MillimeterCardSize.X * pdfFactor) + (MainWindow.Card.PrintSheetMargin.X * pdfFactor);
 
-                    if (y >= 1)
-                        py = ((y) * MillimeterCardSize.Y * pdfFactor) + (MainWindow.Card.PrintCardMargin.Y * pdfFactor * y) + (MainWindow.Card.PrintSheetMargin.Y * pdfFactor); 
-                    else
-                        py = ((y) * MillimeterCardSize.Y * pdfFactor) + (MainWindow.Card.PrintSheetMargin.Y * pdfFactor); 
+                            if (y >= 1)
+                                py = ((y) * MillimeterCardSize.Y * pdfFactor) + (MainWindow.Card.PrintCardMargin.Y * pdfFactor * y) + (MainWindow.Card.PrintSheetMargin.Y * pdfFactor); 
+                            else
+                                py = ((y) * MillimeterCardSize.Y * pdfFactor) + (MainWindow.Card.PrintSheetMargin.Y * pdfFactor); 
 
-                    rootPage.addImage (b,
-                                       (int)px,
-                                       (int)py,
-                                       (int)Math.Floor (MillimeterCardSize.Y * pdfFactor), 
-                                       (int)Math.Floor (MillimeterCardSize.X * pdfFactor));
+                            rootPage.addImage (b,
+                                               (int)px,
+                                               (int)py,
+                                               (int)Math.Floor (MillimeterCardSize.Y * pdfFactor), 
+                                               (int)Math.Floor (MillimeterCardSize.X * pdfFactor));
+                        }
+                    }
+
+                    pdf.createPDF (fileName); 
                 }
             }
-
-            pdf.createPDF (fileName); 
-
-            b.Dispose ();
-            fs.Close ();
         }
 
         /// <summary>

@@ -159,7 +159,7 @@ namespace EasyCreateCard4
         {
             if (Gradient != null)
             {
-                startOpacity = (byte)(tb_centeropacity.Value * 2.55f);
+                startOpacity = (byte)Math.Round(tb_centeropacity.Value * 2.55f);
 
                 startColor = Color.FromArgb(startOpacity, startColor.R, startColor.G, startColor.B);
                 Gradient.GradientStops[0].Color = startColor;
@@ -187,7 +187,7 @@ namespace EasyCreateCard4
         {
             if (Gradient != null)
             {
-                endOpacity = (byte)(slid_coloropacity.Value * 2.55f);
+                endOpacity = (byte)Math.Round(slid_coloropacity.Value * 2.55f);
                 endColor = Color.FromArgb(endOpacity, endColor.R, endColor.G, endColor.B);
                 Gradient.GradientStops[1].Color = endColor;
 

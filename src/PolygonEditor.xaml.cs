@@ -179,6 +179,13 @@ namespace EasyCreateCard4
             int index = cb_pointindex.SelectedIndex;
             Point pt;
             PolygonPoint pp;
+            //Sans point, le nouveau point prend la place du premier point par défaut
+            if (points.Count == 0)
+            {
+                points.Add(new PolygonPoint(grid_polygon, new Point(40, 40), this));
+                UpdatePolygon();
+                return;
+            }
             #region SetPointPosition
             //Si on insère le nouveau point avant
             if (cb_pointat.SelectedIndex == 0)

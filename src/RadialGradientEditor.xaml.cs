@@ -313,7 +313,7 @@ namespace EasyCreateCard4
         {
             if (gradient != null)
             {
-                centerOpacity = (byte)(tb_centeropacity.Value * 2.55f);
+                centerOpacity = (byte)Math.Round(tb_centeropacity.Value * 2.55f);
                 centerColor = Color.FromArgb(centerOpacity, centerColor.R, centerColor.G, centerColor.B);
 
                 gradient.GradientStops[0].Color = centerColor;
@@ -355,7 +355,7 @@ namespace EasyCreateCard4
         {
             if (gradient != null)
             {
-                secondOpacity = (byte)(tb_secondopacity.Value * 2.55f);
+                secondOpacity = (byte)Math.Round(tb_secondopacity.Value * 2.55f);
                 secondColor = Color.FromArgb(secondOpacity, secondColor.R, secondColor.G, secondColor.B);
 
                 gradient.GradientStops[1].Color = secondColor;
@@ -386,7 +386,7 @@ namespace EasyCreateCard4
         {
             if (gradient != null)
             {
-                thirdOpacity = (byte)(tb_color3opacity.Value * 2.55f);
+                thirdOpacity = (byte)Math.Round(tb_color3opacity.Value * 2.55f);
                 thirdColor = Color.FromArgb(thirdOpacity, thirdColor.R, thirdColor.G, thirdColor.B);
 
                 gradient.GradientStops[2].Color = thirdColor;

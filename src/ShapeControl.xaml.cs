@@ -371,7 +371,7 @@ namespace EasyCreateCard4
             if (ep_shadow != null)
             {
                 if (ep_border.IsExpanded)
-                    ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + ep_border.Height, 0, 0);
+                    ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + ep_border.Height + 10, 0, 0);
                 else
                     ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + 30, 0, 0);
             }
@@ -386,7 +386,7 @@ namespace EasyCreateCard4
                 ep_border.Height = epBorderHeight;
 
                 if (ep_border.IsExpanded)
-                    ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + ep_border.Height, 0, 0);
+                    ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + ep_border.Height + 10, 0, 0);
                 else
                     ep_shadow.Margin = new System.Windows.Thickness(ep_border.Margin.Left, ep_border.Margin.Top + 30, 0, 0);
             }

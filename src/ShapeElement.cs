@@ -618,7 +618,7 @@ namespace EasyCreateCard4
                 (element.ElementBorder as Polygon).Points = Points.Clone();
 
                 element.Shape.Width = 400;
-                element.Shape.Width = 300;
+                element.Shape.Height = 300;
             }
             else if (element.Shape is Path)
             {

@@ -367,7 +367,7 @@ namespace EasyCreateCard4
             {
                 if (ep_shadow.IsExpanded)
                 {
-                    ep_tilt.Margin = new Thickness(ep_shadow.Margin.Left, ep_shadow.Margin.Top + ep_shadow.Height, 0, 0);
+                    ep_tilt.Margin = new Thickness(ep_shadow.Margin.Left, ep_shadow.Margin.Top + ep_shadow.Height + 10, 0, 0);
                 }
                 else
                 {
