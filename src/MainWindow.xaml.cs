@@ -211,8 +211,14 @@ namespace EasyCreateCard4
         //Download file completed, load current file and compare
         private void wb_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            ((WebClient)sender).Dispose();
             try
             {
+                if (e.Error != null)
+                {
+                    throw e.Error;
+                }
+
                 Updating updating = new Updating();
                 updating.LoadUpdateFile(this.updateTarget + "\\update.xml");
                 if (Version != updating.Content.Version)
@@ -225,9 +231,13 @@ namespace EasyCreateCard4
                     this.showUpdateMessage = false;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return;
+                if (this.showUpdateMessage)
+                {
+                    MessageBox.Show(this.CurrentLanguage[261] + ex.Message, Utils.ProjectName(), MessageBoxButton.OK, MessageBoxImage.Error);
+                    this.showUpdateMessage = false;
+                }
             }
         }
 

@@ -135,8 +135,9 @@ namespace EasyCreateCard4
             tim_estim.Stop();
             if (!workCompleted)
             {
-                if (File.Exists("setup_easy_create_card.exe"))
-                    File.Delete("setup_easy_create_card.exe");
+                string setup = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\ECC4\\" + (this.downloadUpdate ? "setup_easy_create_card.exe" : this.outputName);
+                if (File.Exists(setup))
+                    File.Delete(setup);
             }
             this.allowClose = true;
             if (UpdateForm != null)
@@ -204,6 +205,7 @@ namespace EasyCreateCard4
                 }
                 wb.DownloadProgressChanged -= new DownloadProgressChangedEventHandler(wb_DownloadProgressChanged);
                 wb.CancelAsync();
+                wb.Dispose();
                 wb = null;
                 lbl_top.Content = MainWindow.CurrentLanguage[369];
                 tim_delete.Start();
