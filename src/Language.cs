@@ -721,7 +721,7 @@ namespace EasyCreateCard4
 				"Custom positioning", //299
 				"Horizontal position :", //300
 				"Vertical position :", //301
-				"en", //302
+				"in", //302
 				"millimeter", //303
 				"centimeter", //304
 				"inch", //305

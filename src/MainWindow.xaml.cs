@@ -252,7 +252,7 @@ namespace EasyCreateCard4
         public void LoadUILanguage() {
             //1 - Home page Ribbon
             //Title
-            this.Title = Utils.ProjectName() + " - " + this.CurrentLanguage[1];
+            this.Title = "[" + this.currentCard + "] - " + this.title;
             //Open
             this.mnu_open.Header = this.CurrentLanguage[3];
             //Add
